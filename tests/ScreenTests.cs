@@ -28,12 +28,12 @@ public class ScreenTests
 		return title;
 	}
 
-	// The tally after the ship's gun killed three "Gnat" and one "Drone" and the level was sent to its end.
-	static ScoreTracker LevelEnd(int lives, int level)
+	// A level's end: no lives left, or the Finish marker's levelEndPrep with no enemy left.
+	static void LevelEnd(int lives, int level)
 	{
 		Compose.NewGame();
 		Compose.Music();
-		ScoreTracker tracker = Compose.Tracker();
+		Compose.Tracker();
 		ScoreTracker.score = 700;
 		ScoreTracker.level = level;
 		ScoreTracker.currentLevel = "Level " + level;
@@ -41,7 +41,6 @@ public class ScreenTests
 		Host.Step(1);
 		ScoreTracker.lives = lives;
 		ScoreTracker.levelEndPrep = lives > 0;
-		return tracker;
 	}
 
 	[Fact]
@@ -338,7 +337,7 @@ public class ScreenTests
 		Boss<ControlTowerBehavior>("ControlTower");
 		Enrage uzura = Boss<Enrage>("UzuraCounter");
 		uzura.numHealth = 7;
-		ship.GetComponent<TrinityOverdriveGUI>().Uzura = uzura;
+		hud.Uzura = uzura;
 		foreach ((string message, string boss) in new[] { ("", "Claw Wing"), ("Thrusters", "Thruster Port"), ("MissileTurret", "Missile Wall"), ("ControlTower", "Control Tower"), ("Uzura", "Uzura") })
 		{
 			ship.SendMessage("BossHealthLoad" + message);
@@ -379,7 +378,7 @@ public class ScreenTests
 			Host.Step(1);
 			volumes[i] = music.audio.volume;
 		}
-		Assert.Equal("0.6 1 0.2 0.6", string.Join(" ", System.Array.ConvertAll(volumes, v => v.ToString("0.##"))));
+		Assert.Equal(new[] { 0.6, 1, 0.2, 0.6 }, System.Array.ConvertAll(volumes, v => System.Math.Round(v, 3)));
 		music.PlayVictoryMusic();
 		Host.Step(290);
 		Assert.True(music.audio.isPlaying);
