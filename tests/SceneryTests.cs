@@ -78,6 +78,7 @@ public class SceneryTests
 		far.gameObject.AddComponent<LoopingTerrain>();
 		Add<SphereCollider>("LoopingTerrainObject", 0, -10).radius = 1.5f;
 		Add<SphereCollider>("LoopingTerrainObject", 50, -10).radius = 1.5f;
+		Add<SphereCollider>("Rock", 0, -3);
 		Host.Step(5);
 		Near(new Vector3(0, 0, -5), terrain.transform.position);
 		Host.Step(4);
@@ -169,6 +170,130 @@ public class SceneryTests
 		ScoreTracker.pause = false;
 		Host.Step(15);
 		Assert.False(fader || GameObject.Find("Smoke"));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void FrozenEnemyShattersIntoFourShardsAndItsIceBlockGoes()
+	{
+		Compose.NewGame();
+		Compose.Ship();
+		Compose.Tracker();
+		Enemy e = Compose.Enemy<Enemy>("Gnat", new Vector3(0, 0, -4), 10, 100);
+		e.moveSpeed = 0;
+		GameObject shard = Compose.Prefab("IceShard");
+		shard.AddComponent<Rigidbody>();
+		IceShatterScript shatter = Compose.Prefab("IceExplosion").AddComponent<IceShatterScript>();
+		shatter.iceshards = shard;
+		e.iceExplode = shatter.gameObject;
+		Host.Hold("d");
+		Host.Step(1);
+		Host.Release("d");
+		Host.Hold("w");
+		Host.Step(15);
+		Host.Release("w");
+		Host.Step(10);
+		Assert.Equal(2, e.hp);
+		Assert.True(GameObject.Find("IceBlock(Clone)"));
+		Host.Hold("a");
+		Host.Step(1);
+		Host.Hold("w");
+		Host.Step(9);
+		Assert.False(e);
+		Assert.False(GameObject.Find("IceBlock(Clone)"));
+		Rigidbody[] shards = Object.FindObjectsOfType(typeof(Rigidbody)) as Rigidbody[];
+		Assert.Equal(4, shards.Length);
+		for (int i = 0; i < 4; i++)
+		{
+			Vector3 v = shards[i].velocity;
+			Near(10, v.magnitude);
+			Near(Quaternion.Euler(0, 90 * i, 0) * Vector3.forward, new Vector3(v.x, 0, v.z).normalized);
+			Assert.InRange(-v.y, 0, 10 * Mathf.Sin(40 * Mathf.Deg2Rad));
+		}
+		NoExceptions();
+	}
+
+	[Fact]
+	public void LightningPoofSpawnsSparksThatJumpOnAndPause()
+	{
+		Compose.NewGame();
+		GameObject spark = Compose.Prefab("Spark");
+		spark.AddComponent<LineRenderer>();
+		spark.AddComponent<LightningSpark>().jumpdist = 2;
+		Vector3 at = new Vector3(3, 0, 4);
+		Add<LightningPoof>("LightningPoof", at.x, at.z).bolts = spark;
+		Host.Step(2);
+		LightningSpark[] sparks = Object.FindObjectsOfType(typeof(LightningSpark)) as LightningSpark[];
+		Assert.Equal(4, sparks.Length);
+		LineRenderer line = sparks[0].GetComponent<LineRenderer>();
+		Near(2, Vector3.Distance(at, line.positions[0]));
+		int jumps = 0;
+		for (int i = 0; i < 12; i++)
+		{
+			Vector3[] was = (Vector3[])line.positions.Clone();
+			Host.Step(1);
+			if (line.positions[1] == was[1]) continue;
+			jumps++;
+			Near(was[1], line.positions[0]);
+			Near(2, Vector3.Distance(line.positions[0], line.positions[1]));
+			Near(0, line.positions[1].y);
+		}
+		Assert.Equal(3, jumps);
+		ScoreTracker.pause = true;
+		Vector3 end = line.positions[1];
+		Host.Step(10);
+		Assert.Equal(end, line.positions[1]);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void WarpEffectTumblesHidesAtScaleZeroAndParticlesPause()
+	{
+		Compose.NewGame();
+		GameObject warp = Compose.Make("WarpEffect", Vector3.zero);
+		warp.AddComponent<WarpEffect>();
+		ParticleEmitter warpParticles = Compose.Child(warp, "WarpParticles", Vector3.zero).AddComponent<ParticleEmitter>();
+		ParticleEmitter embers = Add<ParticleEmitter>("Embers");
+		embers.gameObject.AddComponent<ParticlePauser>();
+		Host.Step(1);
+		Quaternion turn = Quaternion.Euler(6, 12, 3);
+		Near(turn, warp.transform);
+		warp.transform.localScale = Vector3.zero;
+		Host.Step(5);
+		Assert.False(warpParticles.enabled);
+		Near(turn, warp.transform);
+		warp.transform.localScale = Vector3.one;
+		Host.Step(1);
+		Assert.True(warpParticles.enabled && embers.enabled);
+		Near(turn * turn, warp.transform);
+		ScoreTracker.pause = true;
+		Host.Step(5);
+		Assert.False(warpParticles.enabled || embers.enabled);
+		Near(turn * turn, warp.transform);
+		ScoreTracker.pause = false;
+		Host.Step(1);
+		Assert.True(warpParticles.enabled && embers.enabled);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void FireParticlesHurtOnlyTheShipAndNotWhileInvincible()
+	{
+		Compose.NewGame();
+		ShipControl ship = Compose.Ship().GetComponent<ShipControl>();
+		Compose.Tracker();
+		GameObject fire = Compose.Make("FireParticles", Vector3.zero);
+		fire.AddComponent<DamageFireParticle>();
+		GameObject gnat = Compose.Make("Gnat", new Vector3(0, 0, 20), "Enemy");
+		Host.Step(1);
+		fire.SendMessage("OnParticleCollision", gnat);
+		Assert.Equal(10, ship.hp);
+		fire.SendMessage("OnParticleCollision", ship.gameObject);
+		fire.SendMessage("OnParticleCollision", ship.gameObject);
+		Assert.Equal(8, ship.hp);
+		Host.Step(62);
+		fire.SendMessage("OnParticleCollision", ship.gameObject);
+		Assert.Equal(6, ship.hp);
 		NoExceptions();
 	}
 }
