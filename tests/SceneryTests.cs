@@ -115,7 +115,7 @@ public class SceneryTests
 		ObjectLookAt eye = Add<ObjectLookAt>("Eye");
 		eye.obj = Compose.Make("Target", new Vector3(10, 0, 0));
 		GameObject pincer = Compose.Make("PincerModel", Vector3.zero);
-		AnimationState shoot = Host.Animate(pincer, "PincerShoot", 0.5f);
+		Host.Animate(pincer, "PincerShoot", 0.5f);
 		pincer.AddComponent<pincerShootScript>();
 		Host.Hold("g");
 		Host.Step(30);
