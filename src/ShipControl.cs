@@ -516,10 +516,10 @@ public class ShipControl : MonoBehaviour
                         invincible = true;
                         audio.clip = hurtSnd;
                         audio.Play();
+                        untagged = true;
                     }
                     // The bullet is removed even when no damage was taken.
                     b.DestroyBullet();
-                    untagged = true;
                 }
                 else if (c.gameObject.tag == "Enemy")
                 {
@@ -532,8 +532,8 @@ public class ShipControl : MonoBehaviour
                         invincible = true;
                         audio.clip = hurtSnd;
                         audio.Play();
+                        untagged = true;
                     }
-                    untagged = true;
                 }
                 else if (c.gameObject.tag == "EMPBullet")
                 {
