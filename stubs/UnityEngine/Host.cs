@@ -53,6 +53,16 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>Gives the object's Animation (added when missing) a clip of that name and length, as its scene would.</summary>
+		public static AnimationState Animate(GameObject go, string clip, float length)
+		{
+			Animation animation = go.GetComponent<Animation>();
+			if (animation == null) animation = go.AddComponent<Animation>();
+			AnimationState state = new AnimationState { name = clip, length = length };
+			animation.states.Add(state);
+			return state;
+		}
+
 		public static float FrameTime { get { return Time.deltaTime; } set { Time.deltaTime = value; } }
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 		public static void Hold(string key) { if (Input.held.Add(key)) Input.down.Add(key); }
