@@ -90,9 +90,13 @@ public class EnemyTests
 		Step(1);
 		Assert.Equal((17, 120), (e.hp, ScoreTracker.score));
 		Assert.False(shield);
+		for (int i = 0; i < 4; i++) Hit(Gun<IceGun>(), e);
+		GameObject block = GameObject.Find("IceBlock(Clone)");
+		Assert.True(block);
 		Object.Instantiate(shield.overdriveBurst, e.transform.position, Quaternion.identity);
-		Step(1);
-		Assert.False(e);
+		Step(2);
+		Assert.False(e || block);
+		Assert.True(GameObject.Find("IceExplosion(Clone)"));
 	}
 
 	[Fact]
@@ -445,7 +449,7 @@ public class EnemyTests
 		Assert.All(new[] { "powerup", "health", "score", "life" }, p => Assert.True(GameObject.FindGameObjectWithTag(p)));
 		Marker("Finish", 0, false);
 		Step(2);
-		Assert.True(ScoreTracker.levelEndPrep);
+		Assert.True(ScoreTracker.levelEndPrep && !ScoreTracker.levelEnd);
 		foreach (Enemy e in spawned) Object.Destroy(e.gameObject);
 		Step(2);
 		Assert.True(ScoreTracker.levelEnd);
