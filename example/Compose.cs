@@ -36,6 +36,7 @@ public static class Compose
 		GameObject go = Make(name, Vector3.zero);
 		go.transform.parent = parent.transform;
 		go.transform.localPosition = localPosition;
+		go.transform.localRotation = Quaternion.identity;
 		return go;
 	}
 
@@ -132,6 +133,7 @@ public static class Compose
 		ice.bullet = Bullet("IceShot");
 		ice.bullet.AddComponent<FrostComponent>();
 		IceChargeShield iceCharge = Charge<IceChargeShield>("IceCharge");
+		iceCharge.tag = "IceShield";
 		GameObject drill = Prefab("IceDrill", "IceDrill", 1);
 		IceDrill d = drill.AddComponent<IceDrill>();
 		d.boomhit = Effect("IceDrillPoof");
@@ -141,12 +143,14 @@ public static class Compose
 		iceCharge.overdriveBurst = drill;
 		ice.chargeBullet = iceCharge.gameObject;
 		LightningGun lightning = ship.AddComponent<LightningGun>();
-		lightning.bullet = Effect("LightningPoof", 0.2f);
+		// A strike is a still projectile at the target; its hit effect "LightningPoof" marks lightning.
+		lightning.bullet = Bullet("Lightning", "Projectile", 1, 0);
 		lightning.lightbolt = Bolt();
 		LightningChargeShot lightningCharge = Charge<LightningChargeShot>("LightningCharge");
 		lightningCharge.bullet = lightning.bullet;
 		lightningCharge.lightbolt = lightning.lightbolt;
 		lightningCharge.lightningsparks = Effect("LightningSparks", 0.3f);
+		lightningCharge.targetCube = Child(lightningCharge.gameObject, "RangeMarker", Vector3.zero);
 		lightning.chargeBullet = lightningCharge.gameObject;
 
 		WeaponSelection selection = ship.AddComponent<WeaponSelection>();

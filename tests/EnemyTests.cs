@@ -23,9 +23,7 @@ public class EnemyTests
 		b.moveSpeed = 0;
 		b.boomhit = Compose.Effect("EnemyShotPoof");
 		typeof(T).GetField("gun")?.SetValue(e, gun);
-		Transform muzzle = Compose.Child(e.gameObject, "Gun", Vector3.forward).transform;
-		muzzle.localRotation = Quaternion.identity;
-		typeof(T).GetField("gunPos")?.SetValue(e, new[] { muzzle });
+		typeof(T).GetField("gunPos")?.SetValue(e, new[] { Compose.Child(e.gameObject, "Gun", Vector3.forward).transform });
 		return e;
 	}
 
@@ -83,7 +81,6 @@ public class EnemyTests
 		Assert.Equal((18, 110), (e.hp, ScoreTracker.score));
 		Assert.Contains("Already Hit", Host.Log);
 		IceGun ice = GameObject.Find("Ship").GetComponent<IceGun>();
-		ice.chargeBullet.tag = "IceShield";
 		IceChargeShield shield = ((GameObject)Object.Instantiate(ice.chargeBullet, e.transform.position, Quaternion.identity)).GetComponent<IceChargeShield>();
 		shield.tracker = e.transform;
 		shield.setMotherGun(ice);

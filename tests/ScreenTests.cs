@@ -415,10 +415,8 @@ public class ScreenTests
 		Enemy enemy = Compose.Enemy<Enemy>("Gnat", new Vector3(0, 0, 20), 3, 50);
 		GUIIntroPauserDestroyer intro = Add<GUIIntroPauserDestroyer>("IntroCard");
 		intro.killTime = 1;
-		Animation animation = intro.gameObject.AddComponent<Animation>();
-		AnimationState state = new AnimationState { name = "Slide", length = 5 };
-		((List<AnimationState>)typeof(Animation).GetField("states", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(animation)).Add(state);
-		animation.Play("Slide");
+		AnimationState state = Host.Animate(intro.gameObject, "Slide", 5);
+		intro.animation.Play("Slide");
 		Add<TutorialPauser>("TutorialCard");
 		Host.Step(1);
 		float z = enemy.transform.position.z;

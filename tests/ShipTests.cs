@@ -12,20 +12,13 @@ public class ShipTests
 	static WeaponSelection guns;
 	static GameObject cam;
 
-	/// <summary>The ship (Compose.Ship) and the camera it zooms, with the prefab fields the scene
-	/// sets beyond Compose: the ice shield's tag, the lightning strike (a still projectile whose
-	/// hit effect is "LightningPoof") and the charge shot's range marker. One frame stepped.</summary>
+	/// <summary>The ship (Compose.Ship) and the camera it zooms. One frame stepped.</summary>
 	static void Scene()
 	{
 		Compose.NewGame();
 		ship = Compose.Ship();
 		control = ship.GetComponent<ShipControl>();
 		guns = ship.GetComponent<WeaponSelection>();
-		guns.weapons[1].chargeBullet.tag = "IceShield";
-		GameObject strike = Compose.Bullet("Lightning", "Projectile", 1, 0);
-		LightningChargeShot charge = guns.weapons[2].chargeBullet.GetComponent<LightningChargeShot>();
-		guns.weapons[2].bullet = charge.bullet = strike;
-		charge.targetCube = Compose.Child(charge.gameObject, "RangeMarker", Vector3.zero);
 		cam = Compose.Make("MainCameraPrefab", new Vector3(0, 30, -20));
 		cam.AddComponent<TractorBeamDynamicCamera>().focus = Compose.Make("BossCore", new Vector3(0, 0, 30));
 		Host.Step(1);
