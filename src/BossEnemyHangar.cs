@@ -99,7 +99,7 @@ public class BossEnemyHangar: BossEnemy
         {
             // Adds 7 a frame until hp reaches 380; the sound plays only on frames where hp is a
             // multiple of 3.
-            hp = hp + 7; 
+            hp = Mathf.Min(hp + 7, MaxHealth);
             gameObject.audio.clip = healthLoad;
             if (hp % 3 == 0)
             {
@@ -184,7 +184,7 @@ public class BossEnemyHangar: BossEnemy
         {
             phaseTimer += Time.deltaTime;
         }
-        else if (loadhp)
+        else if (loadhp && hp > 0)
         {
             phase3 = false;
             phaseTimer = 0;

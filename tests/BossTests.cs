@@ -1,0 +1,174 @@
+using System.Linq;
+using Assets.Script.EnemyBehavior;
+using Assets.Script.EnemyBehavior.IkarugaBossFaith;
+using UnityEngine;
+using Xunit;
+
+// The three boss scenes composed in code: each holds the objects its scripts find by name.
+public class BossTests
+{
+	static GameObject Off(GameObject go) { go.SetActive(false); return go; }
+	static GameObject[] Many(string name, int n) { return Enumerable.Range(0, n).Select(i => Off(Compose.Make(name + i, Vector3.zero))).ToArray(); }
+	static GameObject Card()
+	{
+		GameObject card = Compose.Make("FadeOutCard", Vector3.zero);
+		card.AddComponent<MeshRenderer>();
+		card.AddComponent<FadeOutCard>();
+		Compose.Audio(card, 5);
+		return card;
+	}
+	static LevelAdvance Advance()
+	{
+		LevelAdvance a = Compose.Make("LevelAdvance", Vector3.zero).AddComponent<LevelAdvance>();
+		a.level = 3;
+		a.currentLevel = "Level 3";
+		a.nextLevel = "Level 4";
+		return a;
+	}
+	static void NoExceptions() { foreach (string l in Host.Log.FindAll(l => l.StartsWith("Exception in")).Distinct()) System.Console.WriteLine("EXC " + l); Assert.Equal("", string.Join("\n", Host.Log.FindAll(l => l.StartsWith("Exception in")).Distinct())); }
+
+	// The hangar scene: the fly-in, the hidden body and clamp, the camera and the level end.
+	static BossEnemyHangar Hangar()
+	{
+		Compose.NewGame();
+		GameObject ship = Compose.Ship();
+		Compose.Tracker();
+		Compose.Music();
+		GameObject body = Compose.Make("BossBody", new Vector3(0, -12.95f, 35), "Boss", 14);
+		body.AddComponent<MeshRenderer>();
+		Compose.Audio(body);
+		GameObject cam = Compose.Make("MainCameraPrefab", new Vector3(0, 40, -10));
+		cam.AddComponent<TractorBeamDynamicCamera>().focus = body;
+
+		GameObject clamp = Compose.Make("Clamp", new Vector3(12.78f, 0, 4), "Boss", 1);
+		GameObject upper = Compose.Child(clamp, "UpperClamp", new Vector3(0, 0, 2));
+		upper.AddComponent<SphereCollider>();
+		GameObject lower = Compose.Child(clamp, "LowerClamp", new Vector3(0, 0, -2));
+		lower.AddComponent<SphereCollider>();
+		Compose.Child(clamp, "clampConnecter", Vector3.zero).AddComponent<SphereCollider>();
+		GameObject upperSaved = Compose.Child(clamp, "UpperSaved", new Vector3(0, 0, 2));
+		GameObject lowerSaved = Compose.Child(clamp, "LowerSaved", new Vector3(0, 0, -2));
+		ClawBehavior claw = clamp.AddComponent<ClawBehavior>();
+		claw.enabled = false;
+		claw.clamp = clamp;
+		claw.player = ship;
+		claw.upperClamp = upper;
+		claw.lowerClamp = lower;
+		claw.upperPosSaved = upperSaved;
+		claw.lowerPosSaved = lowerSaved;
+		claw.smooth = 10;
+		claw.ClampResetPos = Compose.Make("ClampReset", clamp.transform.position);
+		MagneticPullRight magnet = clamp.AddComponent<MagneticPullRight>();
+		magnet.enabled = false;
+		magnet.jointUpper = Compose.Child(clamp, "JointUpper", Vector3.zero);
+		magnet.jointLower = Compose.Child(clamp, "JointLower", Vector3.zero);
+		magnet.upperPosSaved = upperSaved;
+		magnet.lowerPosSaved = lowerSaved;
+		magnet.MagnetSpace = Off(Compose.Make("MagnetSpace", new Vector3(5, 0, -5), "Magnet", 8));
+		magnet.MagnetSpace.collider.isTrigger = true;
+		magnet.MagnetSpace.AddComponent<Rigidbody>();
+
+		BossEnemyHangar boss = body.AddComponent<BossEnemyHangar>();
+		boss.explode = Compose.Effect("BossExplosion");
+		boss.Clamp = Off(clamp);
+		boss.clampScript = claw;
+		boss.magnetScript = magnet;
+		boss.TractorBeam = Off(Compose.Make("TractorBeam", new Vector3(0, 0, 10), "Untagged", 25));
+		boss.TractorBeam.collider.isTrigger = true;
+		boss.TractorBeam.AddComponent<Rigidbody>();
+		boss.TractorBeam.AddComponent<RotateTractor>().speed = 90;
+		boss.TurretSet = Compose.Child(body, "TurretSet", new Vector3(0, 2, 0));
+		boss.EMPTurret = Many("EMPTurret", 4);
+		foreach (GameObject t in boss.EMPTurret) { t.SetActive(true); t.transform.parent = boss.TurretSet.transform; t.AddComponent<HangarTurrets>().gun = Compose.Child(t, "Gun", Vector3.zero); }
+		boss.chargeLight = Compose.Make("ChargeLight", Vector3.zero).AddComponent<Light>();
+		GameObject[] lights = Many("ExplosionLight", 6);
+		boss.explosionLight1 = lights[0]; boss.explosionLight2 = lights[1]; boss.explosionLight3 = lights[2];
+		boss.explosionLight4 = lights[3]; boss.explosionLight5 = lights[4]; boss.explosionLight6 = lights[5];
+		boss.TractorCannonBarrel = Compose.Child(body, "TractorCannonBarrel", Vector3.zero);
+		boss.TractorCannonBarrel.AddComponent<TractorCannon>();
+		boss.fadeOutCard = Card();
+		boss.levelAdvanceObject = Advance().gameObject;
+		boss.healthLoad = Compose.Clip("healthLoad", 0.2f);
+		Off(body);
+
+		Intro intro = Compose.Make("BossIntro", Vector3.zero).AddComponent<Intro>();
+		intro.Clamp = clamp;
+		intro.RealBody = body;
+		intro.FakeClamp = Compose.Make("FakeClamp", new Vector3(12.78f, 0, 20));
+		intro.player = ship;
+		return boss;
+	}
+
+	static bool Shown(string text) { return Host.Drawn.Exists(r => r.kind == "label" && r.text == text); }
+
+	[Fact]
+	public void HangarBossFliesInFightsAndEndsTheLevel()
+	{
+		BossEnemyHangar boss = Hangar();
+		// A burst fired at the fly-in before the body is there: the shots fly through nothing.
+		Host.Hold("w");
+		Host.Step(30);
+		Host.Release("w");
+		Host.Step(60 * 14);
+		Assert.True(boss.gameObject.activeSelf && boss.Clamp.activeSelf);
+		Assert.False(GameObject.Find("BossIntro"));
+		Assert.Equal(380, boss.hp);
+		Assert.Contains(Host.Drawn, r => r.kind == "label" && r.text == "Claw Wing");
+		// The first phase (the tractor beam) pulls the ship in; a few hits end the fight.
+		Host.Hold("w");
+		Host.Step(10);
+		boss.hp = 3;
+		Host.Step(60 * 2);
+		Host.Release("w");
+		Assert.True(boss.hp < 1);
+		Host.Step(60 * 6);
+		Assert.False(boss);
+		Assert.Contains(ScoreTracker.enemiesKilled, e => e.name == "Claw Wing" && e.scoreValue == 10000);
+		Assert.True(ScoreTracker.score >= 10000);
+		Host.Step(60 * 8);
+		Assert.True(ScoreTracker.levelEnd);
+		Assert.True(Shown("LEVEL COMPLETE"));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void HangarPhaseNeverRepeatsTheLast()
+	{
+		BossEnemyHangar boss = Hangar();
+		Host.Step(60 * 14);
+		var phases = new System.Collections.Generic.List<int>();
+		for (int i = 0; i < 60 * 200; i++)
+		{
+			float before = boss.phaseTimer;
+			Host.Step(1);
+			if (boss.phaseTimer < before) phases.Add(boss.phaseNumber);
+		}
+		Assert.True(phases.Count >= 6);
+		for (int i = 1; i < phases.Count; i++) Assert.NotEqual(phases[i - 1], phases[i]);
+		Assert.Equal(new[] { 1, 2, 3 }, phases.Distinct().OrderBy(n => n));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void HangarDeathSequenceSendsLevelEnd()
+	{
+		BossEnemyHangar boss = Hangar();
+		Host.Step(60 * 14);
+		LevelAdvance advance = boss.levelAdvanceObject.GetComponent<LevelAdvance>();
+		boss.hp = 0;
+		Host.Step(6);
+		Assert.True(boss.explosionLight1.activeSelf && !boss.explosionLight2.activeSelf);
+		Assert.False(boss.Clamp || boss.TractorCannonBarrel || boss.EMPTurret.Any(t => t));
+		Host.Step(60 * 5 / 2);
+		Assert.True(boss.explosionLight4.activeSelf && !boss.explosionLight5.activeSelf);
+		Assert.Empty(ScoreTracker.enemiesKilled);
+		Host.Step(60 * 3 / 2);
+		Assert.Single(ScoreTracker.enemiesKilled);
+		Assert.True(boss && advance.pretimer == 0);
+		Host.Step(60);
+		Assert.False(boss);
+		Assert.True(advance.pretimer > 0);
+		Assert.True(boss.explosionLight6.activeSelf);
+		NoExceptions();
+	}
+}
