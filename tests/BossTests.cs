@@ -171,4 +171,135 @@ public class BossTests
 		Assert.True(boss.explosionLight6.activeSelf);
 		NoExceptions();
 	}
+
+	static GameObject Fx(string name, bool emitter = false)
+	{
+		GameObject go = Off(Compose.Make(name, Vector3.zero));
+		go.AddComponent<ParticleSystem>();
+		if (emitter) { go.SetActive(true); go.AddComponent<ParticleEmitter>().emit = false; }
+		return go;
+	}
+	static T Part<T>(string name, float z, int hp) where T : BossEnemy, new()
+	{
+		GameObject go = Compose.Make(name, new Vector3(0, 0, z), "Boss", 2);
+		go.AddComponent<MeshRenderer>();
+		Compose.Audio(go);
+		T b = go.AddComponent<T>();
+		b.hp = hp;
+		b.explode = Compose.Effect(name + "Explosion");
+		return b;
+	}
+
+	// The battleship scene: the ship, its thrusters, missile wall, hangar doors, wave spawner and tower.
+	static BattleshipBoss Battleship()
+	{
+		Compose.NewGame();
+		Compose.Ship();
+		Compose.Tracker();
+		Compose.Music();
+		BattleshipBoss boss = Compose.Make("BattleShip", Vector3.zero).AddComponent<BattleshipBoss>();
+		boss.fadeOutCard = Card();
+		boss.dummyPlayer = Compose.Make("DummyPlayer", Vector3.zero);
+		boss.model = Compose.Make("BattleshipModel", Vector3.zero);
+		boss.thanks = Card();
+		boss.blackFadeOut = Card();
+		boss.FinalExplosionSet = Enumerable.Range(0, 10).Select(i => Fx("FinalExplosion" + i)).ToArray();
+		boss.Pieces = Many("Piece", 6);
+		foreach (GameObject piece in boss.Pieces) piece.AddComponent<CinematicPieceBehavior>();
+		boss.CameraLight = Compose.Make("CameraLight", Vector3.zero).AddComponent<Light>();
+		Compose.Make("TerrainPrime", Vector3.zero).AddComponent<MoveDownScript>();
+
+		GameObject cam = Compose.Make("MainCameraPrefab", new Vector3(0, 40, -10));
+		BattleshipOpeningCinematic opening = cam.AddComponent<BattleshipOpeningCinematic>();
+		opening.smooth = 2;
+		opening.fadeOutBlock = Card();
+		opening.AdditiveScreenWipe = Compose.Make("ScreenWipe", Vector3.zero).AddComponent<Light>();
+		cam.AddComponent<BattleshipPhase3Cinematic>().smooth = 2;
+
+		ThrustersBehavior thrusters = Part<ThrustersBehavior>("ThrusterPort", 15, 0);
+		thrusters.healthLoad = Compose.Clip("healthLoad", 0.2f);
+		thrusters.BtSChargingOrb = Fx("ChargingOrb");
+		thrusters.ChargingParticles = Fx("ChargingParticles");
+		thrusters.Afterburner = Off(Compose.Make("Afterburner", Vector3.zero));
+		thrusters.model = Compose.Make("ThrusterModel", Vector3.zero);
+		thrusters.model.AddComponent<MeshRenderer>();
+		thrusters.thruster1 = Fx("Thruster1", true); thrusters.subthruster1 = Fx("Subthruster1", true);
+		thrusters.thruster2 = Fx("Thruster2", true); thrusters.thruster3 = Fx("Thruster3", true);
+		thrusters.thruster4 = Fx("Thruster4", true); thrusters.thruster5 = Fx("Thruster5", true);
+		thrusters.subthruster5 = Fx("Subthruster5", true);
+		thrusters.level = 6;
+		thrusters.currentLevel = "BattleshipBoss";
+		thrusters.nextLevel = "credits";
+
+		Phase2Boss wall = Part<Phase2Boss>("MissleWall", 25, 0);
+		wall.healthLoad = thrusters.healthLoad;
+		wall.gunPos = new[] { Compose.Child(wall.gameObject, "Gun0", new Vector3(-3, 0, 0)).transform, Compose.Child(wall.gameObject, "Gun1", new Vector3(3, 0, 0)).transform };
+		wall.bullet = Compose.Effect("Missile", 1);
+		wall.model = Compose.Make("WallModel", Vector3.zero);
+		Anim(wall.model);
+
+		Compose.Make("HangarBayDoor1", new Vector3(-20, -2, 126.5f)).AddComponent<HangarBayDoorLeft>().door = Anim(Compose.Make("Door", Vector3.zero));
+		Compose.Make("HangarBayDoor2", new Vector3(20, -2, 126.5f)).AddComponent<HangarBayDoorRight>();
+
+		ControlTowerBehavior tower = Part<ControlTowerBehavior>("ControlTower", 35, 0);
+		tower.healthLoad = thrusters.healthLoad;
+		tower.explode1 = Compose.Effect("TowerExplosion", 0.1f);
+		tower.FadeOutBlock = Card();
+		tower.Fire1 = Fx("Fire1", true); tower.Fire2 = Fx("Fire2", true); tower.Fire3 = Fx("Fire3", true); tower.Fire4 = Fx("Fire4", true);
+		tower.Smoke = Off(Compose.Make("Smoke", Vector3.zero));
+
+		WaveSpawner spawner = Compose.Make("WaveSpawner", new Vector3(40, 0, 60)).AddComponent<WaveSpawner>();
+		spawner.wave = Compose.Prefab("SwarmCinematic");
+		spawner.waveOne = Compose.Prefab("WaveOne");
+		spawner.waveTwo = Compose.Prefab("WaveTwo");
+		spawner.ControlTower = tower.gameObject;
+		spawner.doors = Anim(Compose.Make("Doors", Vector3.zero));
+		FriendlyLightningRod[] rods = Enumerable.Range(1, 3).Select(i => Compose.Enemy<FriendlyLightningRod>("Rod" + i, new Vector3(-20, 0, 10 * i), 5, 0)).ToArray();
+		foreach (FriendlyLightningRod rod in rods) { rod.gameObject.AddComponent<Light>(); rod.chargeThreshold = 5; }
+		spawner.FriendlyLightningRod1 = rods[0].gameObject; spawner.FriendlyLightningRod2 = rods[1].gameObject; spawner.FriendlyLightningRod3 = rods[2].gameObject;
+		return boss;
+	}
+	static GameObject Anim(GameObject go) { go.AddComponent<Animation>(); return go; }
+
+	// Waits for the part's health fill, then a few hits as the end of its fight.
+	static void Shoot(BossEnemy part, int full)
+	{
+		for (int i = 0; i < 60 * 60 && part.hp < full; i++) Host.Step(1);
+		Host.Step(1);
+		part.hp = 2;
+		Host.Hold("w");
+		for (int i = 0; i < 60 * 5 && part.hp > 0; i++) Host.Step(1);
+		Host.Release("w");
+		Assert.True(part.hp < 1);
+	}
+
+	[Fact]
+	public void BattleshipFromOpeningToGameWin()
+	{
+		BattleshipBoss boss = Battleship();
+		ThrustersBehavior thrusters = GameObject.Find("ThrusterPort").GetComponent<ThrustersBehavior>();
+		// Fire held during the opening cinematic: the ship's control is held, nothing fires.
+		Host.Step(60 * 5);
+		Host.Hold("w");
+		Host.Step(60);
+		Host.Release("w");
+		Assert.Equal(0, ScoreTracker.bulletsShot);
+		Assert.Equal(1, thrusters.hp);
+		Shoot(thrusters, 801);
+		Host.Step(1);
+		Assert.False(thrusters);
+		Shoot(GameObject.Find("MissleWall").GetComponent<Phase2Boss>(), 250);
+		for (int i = 0; i < 60 * 100 && GameObject.Find("WaveSpawner"); i++) Host.Step(1);
+		Assert.False(GameObject.Find("Rod1") || GameObject.Find("Rod2") || GameObject.Find("Rod3"));
+		Shoot(GameObject.Find("ControlTower").GetComponent<ControlTowerBehavior>(), 120);
+		Host.Step(60 * 9);
+		Assert.False(GameObject.Find("Ship"));
+		Assert.True(boss.Pieces.All(p => p.activeSelf) && !boss.model.activeSelf);
+		Assert.False(ScoreTracker.levelEnd);
+		Host.Step(60 * 20);
+		Assert.Equal(7, ScoreTracker.level);
+		Assert.True(ScoreTracker.levelEnd);
+		Assert.True(Shown("GAME WIN!"));
+		NoExceptions();
+	}
 }
