@@ -1,6 +1,7 @@
 using System.Linq;
 using Assets.Script.EnemyBehavior;
 using Assets.Script.EnemyBehavior.IkarugaBossFaith;
+using Assets.Script.Weapons;
 using UnityEngine;
 using Xunit;
 
@@ -300,6 +301,129 @@ public class BossTests
 		Assert.Equal(7, ScoreTracker.level);
 		Assert.True(ScoreTracker.levelEnd);
 		Assert.True(Shown("GAME WIN!"));
+		NoExceptions();
+	}
+
+	// The Uzura scene: the body, its two halves with fourteen turrets, the enrage watcher and camera.
+	static UzuraBehavior Uzura(int turrets = 14)
+	{
+		Compose.NewGame();
+		GameObject ship = Compose.Ship();
+		Compose.Tracker();
+		Compose.Music();
+		UzuraBehavior boss = Compose.Make("Uzura", Vector3.zero).AddComponent<UzuraBehavior>();
+		boss.explosionSet1 = Many("Explosion", 13);
+		boss.explosionSet2 = Many("Explosion2", 13);
+		boss.circularWipe = Off(Compose.Make("CircularWipe", Vector3.zero));
+		boss.genParticles = Off(Compose.Make("GenParticles", Vector3.zero));
+		boss.finalexplosion = Off(Compose.Make("FinalExplosion", Vector3.zero));
+		boss.cameraFlare = Off(Compose.Make("CameraFlare", Vector3.zero));
+		boss.fadeOutCard = Card();
+		boss.levelAdvanceObject = Advance().gameObject;
+		boss.spotLight1 = Compose.Make("Spot1", Vector3.zero).AddComponent<Light>();
+		boss.spotLight2 = Compose.Make("Spot2", Vector3.zero).AddComponent<Light>();
+		boss.spotLight3 = Compose.Make("Spot3", Vector3.zero).AddComponent<Light>();
+		boss.spotLight1.intensity = boss.spotLight2.intensity = 0;
+		Compose.Make("LowHalf", Vector3.zero).AddComponent<RotateLowHalf>();
+		Compose.Make("UpperHalf", Vector3.zero).AddComponent<RotateUpperHalf>();
+		Compose.Make("MainCameraPrefab", new Vector3(0, 40, -10)).AddComponent<UzuraDynamicCamera>();
+		Enrage enrage = Compose.Make("RotatingTurret", Vector3.zero).AddComponent<Enrage>();
+		enrage.RotatingTurret = Off(Compose.Make("EnragedTurret", Vector3.zero));
+		enrage.EnragedLight = Compose.Make("EnragedLight", Vector3.zero).AddComponent<Light>();
+		enrage.EnragedLight.intensity = 0;
+		ship.GetComponent<TrinityOverdriveGUI>().Uzura = enrage;
+		for (int i = 0; i < turrets; i++)
+		{
+			Turret t = Compose.Enemy<Turret>("Turret", new Vector3(0, 0, 2 + 2.5f * i), 1, 100);
+			t.enabled = false;
+			t.gunPos = new[] { Compose.Child(t.gameObject, "Gun", new Vector3(0, 0, -1.5f)).transform };
+			t.gun = t.gameObject.AddComponent<EnemyGun>();
+			t.gun.bullet = Compose.Effect("EnemyShot", 0.5f);
+		}
+		return boss;
+	}
+
+	[Fact]
+	public void UzuraFromEntranceToLevelEnd()
+	{
+		UzuraBehavior boss = Uzura();
+		Enrage enrage = GameObject.Find("RotatingTurret").GetComponent<Enrage>();
+		Transform low = GameObject.Find("LowHalf").transform, cam = GameObject.Find("MainCameraPrefab").transform;
+		// Fire held during the entrance: the ship is held until 13 s, nothing fires.
+		Host.Step(60 * 11);
+		Host.Hold("w");
+		Host.Step(60);
+		Host.Release("w");
+		Assert.Equal(0, ScoreTracker.bulletsShot);
+		Assert.Equal(14, enrage.numHealth);
+		Assert.Equal(0, low.eulerAngles.y);
+		Host.Step(60 * 5 / 2);
+		Assert.True(low.eulerAngles.y > 0);
+		Assert.True(Object.FindObjectsOfType(typeof(Turret)).All(t => ((Turret)t).enabled));
+		Assert.Contains(Host.Drawn, r => r.kind == "label" && r.text == "Uzura");
+		Vector3 camStart = cam.position;
+		Host.Hold("w");
+		Host.Step(60 * 3);
+		Assert.NotEqual(camStart, cam.position);
+		Assert.True(enrage.EnragedLight.intensity > 0);
+		Host.Step(60 * 12);
+		Assert.False(boss);
+		Assert.Empty(Object.FindObjectsOfType(typeof(Turret)));
+		Host.Step(60 * 8);
+		Assert.True(ScoreTracker.levelEnd);
+		Assert.True(Shown("LEVEL COMPLETE"));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void EnrageCountsHealthAndStartsTheFinaleUnderTwo()
+	{
+		UzuraBehavior boss = Uzura(3);
+		Enrage enrage = GameObject.Find("RotatingTurret").GetComponent<Enrage>();
+		Host.Step(10);
+		Assert.Equal(10, enrage.numHealth);
+		Host.Step(5);
+		Assert.Equal(3, enrage.numHealth);
+		Host.Step(60 * 2);
+		Assert.True(enrage.EnragedLight.intensity >= 1 && enrage.RotatingTurret.activeSelf);
+		Host.Step(60 * 13);
+		Host.Hold("w");
+		for (int i = 0; i < 600 && enrage.numHealth > 2; i++) Host.Step(1);
+		Host.Step(1);
+		Assert.Equal(0, boss.deathTimer);
+		for (int i = 0; i < 600 && enrage.numHealth > 1; i++) Host.Step(1);
+		Host.Step(2);
+		Assert.True(boss.deathTimer > 0);
+		Assert.False(enrage.RotatingTurret.activeSelf || enrage.EnragedLight.enabled);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void UzuraDeathSequenceTiming()
+	{
+		UzuraBehavior boss = Uzura(1);
+		LevelAdvance advance = boss.levelAdvanceObject.GetComponent<LevelAdvance>();
+		// The finale starts on the first frame (one enemy left); the count runs from the second.
+		Host.Step(60 * 3);
+		Assert.DoesNotContain(boss.explosionSet1, x => x.activeSelf);
+		Host.Step(6);
+		Assert.True(boss.explosionSet1[0].activeSelf && !boss.explosionSet1[1].activeSelf);
+		Host.Step(36);
+		Assert.All(boss.explosionSet1, x => Assert.True(x.activeSelf));
+		Host.Step(30);
+		Assert.True(boss.spotLight1.intensity > 1 && boss.cameraFlare.activeSelf && boss.genParticles.activeSelf);
+		Host.Step(283);
+		Assert.False(boss.circularWipe.activeSelf);
+		Host.Step(20);
+		Assert.True(boss.circularWipe.activeSelf && !boss.cameraFlare.activeSelf && !boss.finalexplosion.activeSelf);
+		Assert.Equal(0, boss.spotLight1.intensity);
+		Host.Step(40);
+		Assert.True(boss.finalexplosion.activeSelf);
+		Host.Step(60);
+		Assert.True(boss && advance.pretimer == 0);
+		Host.Step(10);
+		Assert.False(boss);
+		Assert.True(advance.pretimer > 0);
 		NoExceptions();
 	}
 }

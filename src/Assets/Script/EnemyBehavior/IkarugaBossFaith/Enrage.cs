@@ -69,6 +69,7 @@ namespace Assets.Script.EnemyBehavior.IkarugaBossFaith
     /// </summary>
     void StartFight()
         {
+            e = FindObjectsOfType(typeof(Enemy)) as Enemy[];
             for (int i = 0; i < e.Length; i++)
             {
                 turretScript = e[i].gameObject.GetComponent<Turret>();
