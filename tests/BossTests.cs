@@ -26,7 +26,7 @@ public class BossTests
 		a.nextLevel = "Level 4";
 		return a;
 	}
-	static void NoExceptions() { foreach (string l in Host.Log.FindAll(l => l.StartsWith("Exception in")).Distinct()) System.Console.WriteLine("EXC " + l); Assert.Equal("", string.Join("\n", Host.Log.FindAll(l => l.StartsWith("Exception in")).Distinct())); }
+	static void NoExceptions() { Assert.Empty(Host.Log.FindAll(l => l.StartsWith("Exception in"))); }
 
 	// The hangar scene: the fly-in, the hidden body and clamp, the camera and the level end.
 	static BossEnemyHangar Hangar()
@@ -208,7 +208,7 @@ public class BossTests
 		boss.Pieces = Many("Piece", 6);
 		foreach (GameObject piece in boss.Pieces) piece.AddComponent<CinematicPieceBehavior>();
 		boss.CameraLight = Compose.Make("CameraLight", Vector3.zero).AddComponent<Light>();
-		Compose.Make("TerrainPrime", Vector3.zero).AddComponent<MoveDownScript>();
+		Compose.Make("TerrainPrime", Vector3.zero).AddComponent<MoveDownScript>().speed = -5;
 
 		GameObject cam = Compose.Make("MainCameraPrefab", new Vector3(0, 40, -10));
 		BattleshipOpeningCinematic opening = cam.AddComponent<BattleshipOpeningCinematic>();
@@ -302,6 +302,68 @@ public class BossTests
 		Assert.True(ScoreTracker.levelEnd);
 		Assert.True(Shown("GAME WIN!"));
 		NoExceptions();
+	}
+
+	[Fact]
+	public void ThrustersHeatChargeAndFire()
+	{
+		Battleship();
+		ThrustersBehavior t = GameObject.Find("ThrusterPort").GetComponent<ThrustersBehavior>();
+		MoveDownScript terrain = GameObject.Find("TerrainPrime").GetComponent<MoveDownScript>();
+		for (int i = 0; i < 60 * 30 && t.hp <= 1; i++) Host.Step(1);
+		Host.Step(60 * 5);
+		Assert.True(t.heatLevel > 4 && t.Afterburner.activeSelf && !t.BtSChargingOrb.activeSelf);
+		Host.Step(60 * 6);
+		Assert.True(t.BtSChargingOrb.activeSelf && t.ChargingParticles.activeSelf && !t.thruster1.particleEmitter.emit);
+		Host.Step(60 * 10);
+		Assert.True(t.thruster1.particleEmitter.emit && !t.BtSChargingOrb.activeSelf && !t.Afterburner.activeSelf);
+		Assert.True(terrain.speed < -5);
+		Host.Step(60 * 10);
+		Assert.False(t.thruster1.particleEmitter.emit);
+		Assert.True(t.heatLevel < 10 && t.Afterburner.activeSelf && terrain.speed < -50);
+		Host.Step(60 * 5);
+		Assert.True(terrain.speed >= -5);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void BattleshipPhasesFollowMessagesThenTwoWavesAndTheFinal()
+	{
+		BattleshipBoss boss = Battleship();
+		Phase2Boss wall = GameObject.Find("MissleWall").GetComponent<Phase2Boss>();
+		ControlTowerBehavior tower = GameObject.Find("ControlTower").GetComponent<ControlTowerBehavior>();
+		Host.Step(60 * 22);
+		Assert.Equal(new Vector3(0, -13, 145), boss.transform.position, new V(3));
+		// Phase three straight from phase one: the ship passes the wall's point, the wall stays asleep.
+		boss.SendMessage("commencePhaseThree");
+		Host.Step(60 * 6);
+		Assert.Equal(0, wall.hp);
+		Assert.Equal(new Vector3(0, -12, 5), boss.transform.position, new V(1));
+		Host.Step(60 * 10);
+		Assert.Null(GameObject.Find("WaveOne(Clone)"));
+		Host.Step(60 * 3);
+		Assert.NotNull(GameObject.Find("WaveOne(Clone)"));
+		Assert.False(tower.gameObject.activeSelf);
+		Host.Step(60 * 7);
+		Assert.Null(GameObject.Find("WaveTwo(Clone)"));
+		Host.Step(60 * 3);
+		Assert.NotNull(GameObject.Find("WaveTwo(Clone)"));
+		Host.Step(60 * 27);
+		Assert.NotNull(GameObject.Find("WaveSpawner"));
+		Host.Step(60 * 2);
+		Assert.Null(GameObject.Find("WaveSpawner"));
+		Assert.Null(GameObject.Find("Rod1"));
+		Host.Step(60 * 10);
+		Assert.Equal(new Vector3(0, -12, -130), boss.transform.position, new V(0.1f));
+		Assert.Equal(120, tower.hp);
+		NoExceptions();
+	}
+	class V : System.Collections.Generic.IEqualityComparer<Vector3>
+	{
+		float d;
+		public V(float d) { this.d = d; }
+		public bool Equals(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) <= d; }
+		public int GetHashCode(Vector3 v) { return 0; }
 	}
 
 	// The Uzura scene: the body, its two halves with fourteen turrets, the enrage watcher and camera.
