@@ -358,6 +358,24 @@ public class BossTests
 		Assert.Equal(120, tower.hp);
 		NoExceptions();
 	}
+	[Fact]
+	public void LightningRodChainsABoltToTheShip()
+	{
+		Compose.NewGame();
+		GameObject ship = Compose.Ship();
+		LightningRod rod = Compose.Make("LightningRod", new Vector3(5, 0, 0), "Boss", 1).AddComponent<LightningRod>();
+		rod.lightbolt = Compose.Bolt();
+		rod.bullet = Compose.Effect("RodStrike", 0.2f);
+		rod.chargeThreshold = 2;
+		rod.charge = 2;
+		Host.Step(6);
+		Assert.Equal(0, rod.charge);
+		Assert.Equal(ship.transform.position, GameObject.Find("RodStrike(Clone)").transform.position);
+		LineRenderer bolt = GameObject.Find("LightningBolt(Clone)").GetComponent<LineRenderer>();
+		Assert.Equal(new[] { rod.transform.position, ship.transform.position }, bolt.positions);
+		NoExceptions();
+	}
+
 	class V : System.Collections.Generic.IEqualityComparer<Vector3>
 	{
 		float d;
