@@ -110,11 +110,12 @@ public class BossTests
 		Host.Hold("w");
 		Host.Step(30);
 		Host.Release("w");
+		Assert.True(ScoreTracker.bulletsShot > 0);
 		Host.Step(60 * 14);
 		Assert.True(boss.gameObject.activeSelf && boss.Clamp.activeSelf);
 		Assert.False(GameObject.Find("BossIntro"));
 		Assert.Equal(380, boss.hp);
-		Assert.Contains(Host.Drawn, r => r.kind == "label" && r.text == "Claw Wing");
+		Assert.True(Shown("Claw Wing"));
 		// The first phase (the tractor beam) pulls the ship in; a few hits end the fight.
 		Host.Hold("w");
 		Host.Step(10);
@@ -440,7 +441,7 @@ public class BossTests
 		Host.Step(60 * 5 / 2);
 		Assert.True(low.eulerAngles.y > 0);
 		Assert.True(Object.FindObjectsOfType(typeof(Turret)).All(t => ((Turret)t).enabled));
-		Assert.Contains(Host.Drawn, r => r.kind == "label" && r.text == "Uzura");
+		Assert.True(Shown("Uzura"));
 		Vector3 camStart = cam.position;
 		Host.Hold("w");
 		Host.Step(60 * 3);
