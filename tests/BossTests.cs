@@ -261,7 +261,7 @@ public class BossTests
 		spawner.FriendlyLightningRod1 = rods[0].gameObject; spawner.FriendlyLightningRod2 = rods[1].gameObject; spawner.FriendlyLightningRod3 = rods[2].gameObject;
 		return boss;
 	}
-	static GameObject Anim(GameObject go) { go.AddComponent<Animation>(); return go; }
+	static GameObject Anim(GameObject go) { Host.Animate(go, "Play", 1); return go; }
 
 	// Waits for the part's health fill, then a few hits as the end of its fight.
 	static void Shoot(BossEnemy part, int full)

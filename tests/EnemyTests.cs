@@ -213,7 +213,7 @@ public class EnemyTests
 		Step(62);
 		Vector3[] shots = Object.FindObjectsOfType(typeof(EnemyBullet)).Select(b => ((EnemyBullet)b).transform.forward).OrderBy(f => f.x).ToArray();
 		Assert.Equal(3, shots.Length);
-		Assert.All(shots, f => Assert.True(f.z < -0.8f && Mathf.Abs(f.magnitude - 1) < 1e-3f));
+		Assert.All(shots, f => Assert.True(f.z < -0.8f && System.Math.Abs(f.magnitude - 1) < 1e-3f));
 		Assert.Equal(0, shots[1].x, 3);
 		Assert.Equal(-shots[0].x, shots[2].x, 3);
 		Assert.True(h.transform.position.z < 27);
@@ -373,7 +373,7 @@ public class EnemyTests
 		r.innerModel = Compose.Child(r.gameObject, "Inner", Vector3.zero);
 		Step(121);
 		Assert.Equal(14, Count<EnemyBullet>());
-		Assert.Equal(4, Mathf.Abs(r.transform.position.x), 0);
+		Assert.Equal(4, System.Math.Abs(r.transform.position.x), 0);
 	}
 
 	[Fact]

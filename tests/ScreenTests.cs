@@ -60,7 +60,7 @@ public class ScreenTests
 			Assert.Equal((0, 3, 1, 0), (ScoreTracker.score, ScoreTracker.lives, ScoreTracker.level, ScoreTracker.weaponLevels[2]));
 			Assert.True(music.audio.isPlaying);
 			Vector3 p = title.transform.position;
-			Assert.Equal(1.74f, Mathf.Abs(p.x), 2);
+			Assert.Equal(1.74f, System.Math.Abs(p.x), 2);
 			Assert.Equal(125f, p.sqrMagnitude, 2);
 			Assert.Equal(1f, Vector3.Dot(title.transform.forward, (-p).normalized), 4);
 			Assert.NotNull(Drawn("MainMenu"));

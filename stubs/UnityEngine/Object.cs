@@ -212,7 +212,7 @@ namespace UnityEngine
 
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
@@ -241,9 +241,7 @@ namespace UnityEngine
 			if (p != null) p.children.Add(this);
 		}
 
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+		internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
 		Vector3 lossyScale
 		{
@@ -277,7 +275,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public void Translate(Vector3 v) { Translate(v, Space.Self); }
