@@ -61,6 +61,15 @@ public class ShipTests
 		return go;
 	}
 
+	/// <summary>Fire particles reach the ship: the engine's particle system sends the message.</summary>
+	static void Burn()
+	{
+		GameObject fire = Compose.Make("FireJet", new Vector3(5, 0, 0));
+		fire.AddComponent<DamageFireParticle>();
+		Host.Step(1);
+		fire.SendMessage("OnParticleCollision", ship);
+	}
+
 	static void NoExceptions() { Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception in")); }
 
 	[Fact]
@@ -158,10 +167,7 @@ public class ShipTests
 		Press("s");
 		Assert.True(control.barrelRollShield.activeSelf);
 		Host.Step(40);
-		GameObject fire = Compose.Make("FireJet", new Vector3(5, 0, 0));
-		fire.AddComponent<DamageFireParticle>();
-		Host.Step(1);
-		fire.SendMessage("OnParticleCollision", ship);
+		Burn();
 		Assert.Equal(8, control.hp);
 		Host.Step(70);
 
@@ -195,10 +201,7 @@ public class ShipTests
 		Assert.Equal(2, control.hp);
 		Host.Step(61);
 		ScoreTracker.weaponLevels[0] = 2;
-		GameObject fire = Compose.Make("FireJet", new Vector3(5, 0, 0));
-		fire.AddComponent<DamageFireParticle>();
-		Host.Step(1);
-		fire.SendMessage("OnParticleCollision", ship);
+		Burn();
 		Assert.Equal(0, control.hp);
 		Host.Step(1);
 		Assert.Equal(1, Count("ShipExplosion(Clone)"));
