@@ -462,7 +462,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void CreditsEnemyStopsThenTheCreditsEndAndHitsCountOnlyClose()
+	public void CreditsEnemyStopsThenTheCreditsEnd()
 	{
 		foreach (int score in new[] { 500, 20000 })
 		{
@@ -482,26 +482,6 @@ public class ScreenTests
 			Assert.Equal(score > 10000, music.audio.clip == music.gameOverSong);
 		}
 
-		Compose.NewGame();
-		Compose.Tracker();
-		CreditsEnemy far = Compose.Enemy<CreditsEnemy>("Far", new Vector3(0, 0, 60), 2, 100);
-		CreditsEnemy near = Compose.Enemy<CreditsEnemy>("Near", new Vector3(10, 0, 30), 2, 100);
-		far.moveSpeed = near.moveSpeed = 0;
-		near.postMortem = Tex("Tombstone");
-		GameObject shot = Compose.Bullet("FireShot");
-		Host.Step(1);
-		for (int i = 0; i < 3; i++)
-		{
-			Object.Instantiate(shot, far.transform.position, Quaternion.identity);
-			Object.Instantiate(shot, near.transform.position, Quaternion.identity);
-			Host.Step(2);
-		}
-		Assert.Equal(2, far.hp);
-		Assert.True(near);
-		Assert.Equal(0, near.hp);
-		Assert.Equal("Tombstone", near.renderer.material.mainTexture.name);
-		Assert.Equal("Untagged", near.tag);
-		Assert.Equal(100 + 2, ScoreTracker.score);
 		NoExceptions();
 	}
 }

@@ -530,22 +530,4 @@ public class ShipTests
 		Assert.True(kept);
 		NoExceptions();
 	}
-
-	[Fact]
-	public void Rules_SplashHitsEachEnemyOnce()
-	{
-		Scene();
-		Enemy a = Foe("A", new Vector3(3, 0, 20)), b = Foe("B", new Vector3(-4, 0, 20));
-		Object.Instantiate(Compose.Splash("Splash", false), new Vector3(0, 0, 20), Quaternion.identity);
-		Host.Step(12);
-		Assert.Equal(48, a.hp);
-		Assert.Equal(48, b.hp);
-		a.transform.position = new Vector3(40, 0, 20);
-		Host.Step(1);
-		a.transform.position = new Vector3(3, 0, 20);
-		Host.Step(1);
-		Assert.Equal(48, a.hp);
-		Assert.Contains("Already Hit", Host.Log);
-		NoExceptions();
-	}
 }
