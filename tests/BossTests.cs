@@ -101,6 +101,7 @@ public class BossTests
 	}
 
 	static bool Shown(string text) { return Host.Drawn.Exists(r => r.kind == "label" && r.text == text); }
+	static void LevelEnded(string title) { Assert.True(ScoreTracker.levelEnd); Assert.True(Shown(title)); }
 
 	[Fact]
 	public void HangarBossFliesInFightsAndEndsTheLevel()
@@ -128,8 +129,7 @@ public class BossTests
 		Assert.Contains(ScoreTracker.enemiesKilled, e => e.name == "Claw Wing" && e.scoreValue == 10000);
 		Assert.True(ScoreTracker.score >= 10000);
 		Host.Step(60 * 8);
-		Assert.True(ScoreTracker.levelEnd);
-		Assert.True(Shown("LEVEL COMPLETE"));
+		LevelEnded("LEVEL COMPLETE");
 		NoExceptions();
 	}
 
@@ -300,8 +300,7 @@ public class BossTests
 		Assert.False(ScoreTracker.levelEnd);
 		Host.Step(60 * 20);
 		Assert.Equal(7, ScoreTracker.level);
-		Assert.True(ScoreTracker.levelEnd);
-		Assert.True(Shown("GAME WIN!"));
+		LevelEnded("GAME WIN!");
 		NoExceptions();
 	}
 
@@ -451,8 +450,7 @@ public class BossTests
 		Assert.False(boss);
 		Assert.Empty(Object.FindObjectsOfType(typeof(Turret)));
 		Host.Step(60 * 8);
-		Assert.True(ScoreTracker.levelEnd);
-		Assert.True(Shown("LEVEL COMPLETE"));
+		LevelEnded("LEVEL COMPLETE");
 		NoExceptions();
 	}
 

@@ -224,7 +224,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour && !c.destroyed) Call(c, name, argument);
 		}
 
-		internal static void ScheduleDestroy(Object obj, double due) { destroys.Add(new KeyValuePair<Object, double>(obj, due - Time.time + clock)); }
+		internal static void ScheduleDestroy(Object obj, float delay) { destroys.Add(new KeyValuePair<Object, double>(obj, clock + delay)); }
 
 		static void Remove(Object obj)
 		{

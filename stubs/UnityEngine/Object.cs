@@ -43,7 +43,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t)
 		{
-			if (Alive(obj)) Host.ScheduleDestroy(obj, Time.time + t);
+			if (Alive(obj)) Host.ScheduleDestroy(obj, t);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
