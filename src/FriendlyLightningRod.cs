@@ -64,7 +64,7 @@ public class FriendlyLightningRod : Enemy {
 
 			float distance = 10000f;
 
-			for (int j = 0; j < enemies.Length - 3; j++) {
+			for (int j = 0; j < enemies.Length; j++) {
 				// If enemy and j-th enemy isn't the same...
 				if(enemies[j].tag == "Enemy" &&
 				   enemies[j].name != "FriendlyLightningRod1" &&

@@ -111,6 +111,7 @@ public class ThrustersBehavior : BossEnemy {
             {
                 GameObject.Find("BattleShip").SendMessage("commencePhaseTwo");
                 checkHP();
+                return;
             }
         }
 

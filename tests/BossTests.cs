@@ -323,6 +323,11 @@ public class BossTests
 		Assert.True(t.heatLevel < 10 && t.Afterburner.activeSelf && terrain.speed < -50);
 		Host.Step(60 * 5);
 		Assert.True(terrain.speed >= -5);
+		// Killed while charging: the orb and the charging particles stay off.
+		for (int i = 0; i < 60 * 20 && !t.BtSChargingOrb.activeSelf; i++) Host.Step(1);
+		Shoot(t, 0);
+		Host.Step(60);
+		Assert.False(t.BtSChargingOrb.activeSelf || t.ChargingParticles.activeSelf);
 		NoExceptions();
 	}
 

@@ -405,15 +405,18 @@ public class EnemyTests
 			rods[i].bullet = lightning;
 			rods[i].lightbolt = Compose.Bolt();
 		}
+		// Made after the rods and nearer to the first one: struck first, the target on the second hop.
+		Enemy nearer = Foe<Enemy>(2, 20, 5);
+		nearer.moveSpeed = 0;
 		Step(10);
 		Hit(lightning, rods[0]);
 		Assert.Equal(1, rods[0].charge);
 		Hit(lightning, rods[0]);
 		LineRenderer bolt = ((LightningBolt)Object.FindObjectOfType(typeof(LightningBolt))).GetComponent<LineRenderer>();
-		Assert.Equal(new[] { rods[0].transform.position, target.transform.position }, bolt.positions);
+		Assert.Equal(new[] { rods[0].transform.position, nearer.transform.position }, bolt.positions);
 		Assert.Equal(1, rods[0].charge);
 		Step(2);
-		Assert.Equal(4, target.hp);
+		Assert.Equal(new[] { 4, 4 }, new[] { nearer.hp, target.hp });
 	}
 
 	[Fact]
