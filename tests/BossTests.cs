@@ -275,17 +275,23 @@ public class BossTests
 		Assert.True(part.hp < 1);
 	}
 
+	// Fire held for a second after the given seconds: the locked ship fires nothing.
+	static void FireHeldFiresNothing(int afterSeconds)
+	{
+		Host.Step(60 * afterSeconds);
+		Host.Hold("w");
+		Host.Step(60);
+		Host.Release("w");
+		Assert.Equal(0, ScoreTracker.bulletsShot);
+	}
+
 	[Fact]
 	public void BattleshipFromOpeningToGameWin()
 	{
 		BattleshipBoss boss = Battleship();
 		ThrustersBehavior thrusters = GameObject.Find("ThrusterPort").GetComponent<ThrustersBehavior>();
 		// Fire held during the opening cinematic: the ship's control is held, nothing fires.
-		Host.Step(60 * 5);
-		Host.Hold("w");
-		Host.Step(60);
-		Host.Release("w");
-		Assert.Equal(0, ScoreTracker.bulletsShot);
+		FireHeldFiresNothing(5);
 		Assert.Equal(1, thrusters.hp);
 		Shoot(thrusters, 801);
 		Host.Step(1);
@@ -435,11 +441,7 @@ public class BossTests
 		Enrage enrage = GameObject.Find("RotatingTurret").GetComponent<Enrage>();
 		Transform low = GameObject.Find("LowHalf").transform, cam = GameObject.Find("MainCameraPrefab").transform;
 		// Fire held during the entrance: the ship is held until 13 s, nothing fires.
-		Host.Step(60 * 11);
-		Host.Hold("w");
-		Host.Step(60);
-		Host.Release("w");
-		Assert.Equal(0, ScoreTracker.bulletsShot);
+		FireHeldFiresNothing(11);
 		Assert.Equal(14, enrage.numHealth);
 		Assert.Equal(0, low.eulerAngles.y);
 		Host.Step(60 * 5 / 2);
