@@ -46,7 +46,7 @@ public class FadeOutCard : MonoBehaviour {
 	void FadeOutExectue () {
 		temp = renderer.material.color;
 		// 1/64 per frame, so alpha goes from 0 to 1 in 64 frames.
-		temp.a += 0.015625f;
+		temp.a = Mathf.Clamp01(temp.a + 0.015625f);
 		renderer.material.color = temp;
 	}
 

@@ -124,18 +124,15 @@ public class ThrustersBehavior : BossEnemy {
 
             // Mix to cyan if iced over
             model.renderer.material.color = Color.Lerp(
-                renderer.material.color, Color.cyan, Time.deltaTime * 0.5f);
+                model.renderer.material.color, Color.cyan, Time.deltaTime * 0.5f);
 
             // You can kill the freeze health recharge by killing it fast enough
             hp--;
 
             // Move back on the meter based on severity of the freeze
             float oldHeatLevel = heatLevel;
-            // The exponent is C# XOR on ints, so the fraction is integer division and comes out 0
-            // for 1 to 3 stacks; with 1 stack, (1^2)/((1^2)+1) is 3/4, which is 0, so heat is
-            // unchanged.
             heatLevel = oldHeatLevel - oldHeatLevel *
-                ((frostStacks ^ 2) / ((frostStacks ^ 2) + frostStacks));
+                ((float)(frostStacks * frostStacks) / ((frostStacks * frostStacks) + frostStacks));
         }
         checkEnemyHurtFlash();
 
@@ -145,9 +142,7 @@ public class ThrustersBehavior : BossEnemy {
         {
             Afterburner.SetActive(true);
             heatLevel += Time.deltaTime;
-            // A float accumulated from deltaTime rarely lands exactly on an even number, so this
-            // branch runs only on exact hits.
-            if (heatLevel % 2 == 0)
+            if ((int)heatLevel % 2 == 0)
             {
                 visualHeatUp();
             }
@@ -156,7 +151,7 @@ public class ThrustersBehavior : BossEnemy {
         {
             EngageThrusters();
             model.renderer.material.color = Color.Lerp(
-                renderer.material.color, Color.yellow, Time.deltaTime * 0.5f);
+                model.renderer.material.color, Color.yellow, Time.deltaTime * 0.5f);
         }
     }
 
@@ -217,7 +212,7 @@ public class ThrustersBehavior : BossEnemy {
     void visualHeatUp()
     {
         model.renderer.material.color = Color.Lerp(
-            renderer.material.color, Color.red, Time.deltaTime * 0.5f);
+            model.renderer.material.color, Color.red, Time.deltaTime * 0.5f);
     }
 
     void Begin()

@@ -329,6 +329,10 @@ public class BossTests
 		Assert.True(t.heatLevel < 10 && t.Afterburner.activeSelf && terrain.speed < -50);
 		Host.Step(60 * 5);
 		Assert.True(terrain.speed >= -5);
+		// One frost stack takes the heat back by half each frame.
+		Object.Instantiate(GameObject.Find("Ship").GetComponent<IceGun>().bullet, t.transform.position, Quaternion.identity);
+		Host.Step(10);
+		Assert.True(t.heatLevel < 1);
 		// Killed while charging: the orb and the charging particles stay off.
 		for (int i = 0; i < 60 * 20 && !t.BtSChargingOrb.activeSelf; i++) Host.Step(1);
 		Shoot(t, 0);

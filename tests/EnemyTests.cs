@@ -318,6 +318,14 @@ public class EnemyTests
 		Assert.Equal(0, Count<EnemyBullet>());
 		Step(65);
 		Assert.Equal(10, Count<EnemyBullet>());
+		// Frozen by four ice hits: it holds fire, then thaws, drops its ice and fires again.
+		for (int i = 0; i < 4; i++) Hit(Gun<IceGun>(), t);
+		IceHandler ice = (IceHandler)Object.FindObjectOfType(typeof(IceHandler));
+		Step(300);
+		Assert.False(ice);
+		Assert.Equal(10, Count<EnemyBullet>());
+		Step(200);
+		Assert.Equal(20, Count<EnemyBullet>());
 	}
 
 	[Fact]

@@ -32,8 +32,6 @@ namespace Assets.Script.EnemyBehavior
             {
                 return;
             }
-            // There is no frozen branch here, so a frozen turret never defrosts or sets frozen
-            // back to false.
             if (frozen == false)
             {
                 if (timer < shotTime)
@@ -61,6 +59,16 @@ namespace Assets.Script.EnemyBehavior
                 }
                 defrostSelf();
                 checkEnemyHurtFlash();
+            }
+            if (frozen == true)
+            {
+                defrostSelf();
+                if (frostStacks == 0)
+                {
+                    frozen = false;
+                    Destroy(myIce);
+                    audio.Play();
+                }
             }
         }
     }
