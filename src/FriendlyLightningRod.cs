@@ -53,6 +53,7 @@ public class FriendlyLightningRod : Enemy {
 		System.Collections.ArrayList hitObjects = new System.Collections.ArrayList();
 		
 		Transform current = transform;
+		bool fire = shootTimer >= shootDelay;
 
 		// numHits is at most 2, so the chain reaches at most two enemies.
 		int numHits = 1 + Mathf.Min(enemies.Length, 1);
@@ -93,12 +94,12 @@ public class FriendlyLightningRod : Enemy {
 				this.renderer.light.enabled = true;
 				this.renderer.light.range = UnityEngine.Random.Range(10,15);
 			}
-			else {
+			else if (fire) {
 				bulletTarget = Instantiate (bullet, closest.position, Quaternion.identity) as GameObject;
 			}
 			
 			// Updates spark position and rotation if timer clock hits
-			if (shootTimer >= shootDelay && bulletTarget != null) {
+			if (fire && bulletTarget != null) {
 				shootTimer = 0f;
 
 				// Spawn a lightbolt shooting at the bullet target.

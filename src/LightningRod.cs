@@ -51,6 +51,7 @@ public class LightningRod : BossEnemy {
         Transform closest = null;
 
         Transform prev = myPos;
+        bool fire = shootTimer >= shootDelay;
 
         // Runs at most two hops: to the nearest gun, then to the nearest unvisited gun within
         // range of that one.
@@ -75,7 +76,7 @@ public class LightningRod : BossEnemy {
             if(closest == null)
             {
                 Debug.Log("nothing close");
-                if (prev == myPos)
+                if (prev == myPos && fire)
                 {
                     //first iteration
                     Debug.Log("chainshot==guns");
@@ -86,12 +87,11 @@ public class LightningRod : BossEnemy {
             {
                 Debug.Log("visit closest position");
                 visited.Add(closest);
-                // A bullet is spawned at every target found, even when the bolt below is not fired
-                // because shootTimer has not run out.
-                firingTarget = (GameObject)Instantiate(bullet, closest.position, Quaternion.identity);
+                if (fire)
+                    firingTarget = (GameObject)Instantiate(bullet, closest.position, Quaternion.identity);
             }
 
-            if (shootTimer >= shootDelay && firingTarget != null)
+            if (fire && firingTarget != null)
             {
                 shootTimer = 0;
                 // Each bolt costs 2 charge, so one full chain costs up to 4.

@@ -87,9 +87,7 @@ public class Phase2Boss : BossEnemy {
 
 		// One missile per gunPos; rand is static, so all instances share one random sequence.
 		for (int i = 0; i < gunPos.Length; i++) {
-			randomAngle.eulerAngles = gunPos[i].eulerAngles;
-			randomAngle.x = rand.Next (90, 270);
-			randomAngle.z = rand.Next (-90, 90);
+			randomAngle.eulerAngles = new Vector3 (gunPos[i].eulerAngles.x, rand.Next (90, 270), rand.Next (-90, 90));
 			fireInDir (gunPos[i], randomAngle);
 		}
 		

@@ -296,6 +296,9 @@ public class BossTests
 		Shoot(thrusters, 801);
 		Host.Step(1);
 		Assert.False(thrusters);
+		// The missile wall's volley: each missile leaves level, upright and toward the ship's side.
+		for (int i = 0; i < 60 * 5 && !GameObject.Find("Missile(Clone)"); i++) Host.Step(1);
+		Assert.All(Object.FindObjectsOfType(typeof(GameObject)).Where(o => o.name == "Missile(Clone)"), o => { Transform t = ((GameObject)o).transform; Assert.True(System.Math.Abs(t.forward.y) < 1e-4f && t.forward.z <= 0 && (t.rotation * Vector3.up).y > 0); });
 		Shoot(GameObject.Find("MissleWall").GetComponent<Phase2Boss>(), 250);
 		for (int i = 0; i < 60 * 100 && GameObject.Find("WaveSpawner"); i++) Host.Step(1);
 		Assert.False(GameObject.Find("Rod1") || GameObject.Find("Rod2") || GameObject.Find("Rod3"));
@@ -381,9 +384,18 @@ public class BossTests
 		rod.charge = 2;
 		Host.Step(6);
 		Assert.Equal(0, rod.charge);
+		// One strike: none while the shoot timer ran.
+		Assert.Single(Object.FindObjectsOfType(typeof(GameObject)), o => o.name == "RodStrike(Clone)");
 		Assert.Equal(ship.transform.position, GameObject.Find("RodStrike(Clone)").transform.position);
 		LineRenderer bolt = GameObject.Find("LightningBolt(Clone)").GetComponent<LineRenderer>();
 		Assert.Equal(new[] { rod.transform.position, ship.transform.position }, bolt.positions);
+		// A second gun in range of the ship only: the chain's second bolt goes on to it.
+		GameObject wing = Compose.Make("Wingman", new Vector3(0, 0, -20));
+		wing.AddComponent<WeaponSelection>().enabled = false;
+		rod.charge = 4;
+		Host.Step(6);
+		Assert.Equal(0, rod.charge);
+		Assert.Contains(Object.FindObjectsOfType(typeof(LineRenderer)), l => ((LineRenderer)l).positions.SequenceEqual(new[] { ship.transform.position, wing.transform.position }));
 		NoExceptions();
 	}
 

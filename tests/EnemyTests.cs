@@ -230,6 +230,8 @@ public class EnemyTests
 		m.gunPos = new[] { m.gunPos[0], Compose.Child(m.gameObject, "Gun2", Vector3.left).transform };
 		Step(270);
 		Assert.Equal(2, Count<EnemyMissile>());
+		// Each missile leaves level, upright and toward the ship's side at its random heading.
+		Assert.All(Object.FindObjectsOfType(typeof(EnemyMissile)), o => { Transform t = ((EnemyMissile)o).transform; Assert.True(System.Math.Abs(t.forward.y) < 1e-4f && t.forward.z <= 0 && (t.rotation * Vector3.up).y > 0); });
 		Step(280);
 		Assert.False(m);
 		Assert.Equal(9, GameObject.Find("Ship").GetComponent<ShipControl>().hp);
@@ -414,8 +416,13 @@ public class EnemyTests
 		Hit(lightning, rods[0]);
 		LineRenderer bolt = ((LightningBolt)Object.FindObjectOfType(typeof(LightningBolt))).GetComponent<LineRenderer>();
 		Assert.Equal(new[] { rods[0].transform.position, nearer.transform.position }, bolt.positions);
-		Assert.Equal(1, rods[0].charge);
+		Assert.Contains(Object.FindObjectsOfType(typeof(LineRenderer)), l => ((LineRenderer)l).positions.SequenceEqual(new[] { nearer.transform.position, target.transform.position }));
+		Assert.Equal(0, rods[0].charge);
 		Step(2);
+		Assert.Equal(new[] { 4, 4 }, new[] { nearer.hp, target.hp });
+		// Charged again before the shoot timer has run: no strikes until the chain fires.
+		rods[0].charge = 3;
+		Step(3);
 		Assert.Equal(new[] { 4, 4 }, new[] { nearer.hp, target.hp });
 	}
 

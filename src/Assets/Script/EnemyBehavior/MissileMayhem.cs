@@ -86,11 +86,7 @@ namespace Assets.Script.EnemyBehavior
             Quaternion q = new Quaternion();
             for (int i = 0; i < gunPos.Length; i++)
             {
-                q.eulerAngles = gunPos[i].eulerAngles;
-                // Raw quaternion components, not degrees, drawn at random per gun position, so
-                // each missile leaves at a different angle.
-                q.x = Random.Range(90, 270);
-                q.z = Random.Range(-90, 90);
+                q.eulerAngles = new Vector3(gunPos[i].eulerAngles.x, Random.Range(90, 270), Random.Range(-90, 90));
                 gun.fireInDir(gunPos[i], q);
             }
         }
