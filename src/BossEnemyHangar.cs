@@ -203,7 +203,7 @@ public class BossEnemyHangar: BossEnemy
         }
         if (phase3)
         {
-            if (chargeTimer < (chargeDuration))
+            if (chargeTimer < (chargeDuration) && hp > 0)
             {
                 phaseTimer = 0f;
                 // With letgo above 1 the charge fills faster than real time; e.g. letgo 1.25 adds

@@ -55,5 +55,6 @@ public class TractorBeamDynamicCamera : MonoBehaviour {
 	{
 		Vector3 relPlayerPos = player.transform.position - transform.position;
 		Quaternion lookAtRotation = Quaternion.LookRotation (relPlayerPos, Vector3.up);
+		transform.rotation = Quaternion.Lerp (transform.rotation, lookAtRotation, smooth * Time.deltaTime);
 	}
 }

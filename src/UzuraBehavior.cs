@@ -63,41 +63,40 @@ public class UzuraBehavior : MonoBehaviour {
         }
         timer += Time.deltaTime;
 
-        // Runs before the movement below, so in the death sequence two lerps pull the body toward
-        // DeathPos and StartPos on the same frame.
         if(catchEndingExplosion == true)
         {
             DieExplosion();
         }
 
         // The approach lerp eases in at 0.3 per second until within 30 units, then hands off to a
-        // faster lerp to StartPos; inFrame keeps it from switching back.
+        // faster lerp to StartPos; inFrame keeps it from switching back. The death sequence stops
+        // the lerp to StartPos, so only DieExplosion moves the body.
         if(inFrame == false && Vector3.Distance(transform.position, InFramePos1) > 30f)
         {
             transform.position = Vector3.Lerp(transform.position, InFramePos1, Time.deltaTime * 0.3f);
         }
-        else
+        else if(catchEndingExplosion == false)
         {
             inFrame = true;
             transform.position = Vector3.Lerp(transform.position, StartPos, Time.deltaTime * 0.6f);
         }
 
-        // These checks run every frame after their thresholds pass, so the messages repeat rather
-        // than firing once.
-        if (timer >= 13)
+        // Control returns once, on the frame the timer passes 13, so a later disable (the ship's
+        // death, the level end) holds. The other messages repeat every frame until the finale.
+        if (timer >= 13 && timer - Time.deltaTime < 13)
         {
             gameObject.SendMessage("StopRotate");
             player.SendMessage("enableShipControl");
         }
-        if (timer >= 14)
+        if (timer >= 14 && catchEndingExplosion == false)
         {
-            // Sent every frame from 14 s on, which enables every Turret found by Enrage again on
-            // each frame.
+            // Sent every frame from 14 s on until the finale, which enables every Turret found by
+            // Enrage again on each frame.
             RotatingTurret.SendMessage("StartFight");
             LowHalf.SendMessage("StartRotate");
             UpperHalf.SendMessage("StartRotate");
         }
-        if(timer >= 17)
+        if(timer >= 17 && catchEndingExplosion == false)
         {
             MainCameraPrefab.SendMessage("DynamicZoom");
         }

@@ -39,7 +39,7 @@ public class UzuraDynamicCamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Latches on; nothing here clears it.
+	/// Latches on until ZoomOut.
 	/// </summary>
 	void DynamicZoom()
 	{
@@ -48,6 +48,7 @@ public class UzuraDynamicCamera : MonoBehaviour
 
 	void ZoomOut()
 	{
+		catchDynamicZoom = false;
 		transform.position = Vector3.Lerp (transform.position, savedPos, Time.deltaTime * 0.2f);
 		transform.rotation = Quaternion.Lerp (transform.rotation, savedRot, Time.deltaTime * 0.2f);
 	}

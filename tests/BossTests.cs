@@ -157,10 +157,12 @@ public class BossTests
 		BossEnemyHangar boss = Hangar();
 		Host.Step(60 * 14);
 		LevelAdvance advance = boss.levelAdvanceObject.GetComponent<LevelAdvance>();
-		boss.hp = 0;
+		// An overkill hit in the tractor-beam phase: the beam goes off with the rest.
+		Assert.True(boss.TractorBeam.activeSelf);
+		boss.hp = -5;
 		Host.Step(6);
 		Assert.True(boss.explosionLight1.activeSelf && !boss.explosionLight2.activeSelf);
-		Assert.False(boss.Clamp || boss.TractorCannonBarrel || boss.EMPTurret.Any(t => t));
+		Assert.False(boss.Clamp || boss.TractorCannonBarrel || boss.EMPTurret.Any(t => t) || boss.TractorBeam.activeSelf);
 		Host.Step(60 * 5 / 2);
 		Assert.True(boss.explosionLight4.activeSelf && !boss.explosionLight5.activeSelf);
 		Assert.Empty(ScoreTracker.enemiesKilled);
@@ -439,7 +441,7 @@ public class BossTests
 	{
 		UzuraBehavior boss = Uzura();
 		Enrage enrage = GameObject.Find("RotatingTurret").GetComponent<Enrage>();
-		Transform low = GameObject.Find("LowHalf").transform, cam = GameObject.Find("MainCameraPrefab").transform;
+		Transform low = GameObject.Find("LowHalf").transform, cam = GameObject.Find("MainCameraPrefab").transform, ship = GameObject.Find("Ship").transform;
 		// Fire held during the entrance: the ship is held until 13 s, nothing fires.
 		FireHeldFiresNothing(11);
 		Assert.Equal(14, enrage.numHealth);
@@ -456,6 +458,13 @@ public class BossTests
 		Host.Step(60 * 12);
 		Assert.False(boss);
 		Assert.Empty(Object.FindObjectsOfType(typeof(Turret)));
+		// The finale took the camera back and the ship's control away.
+		Assert.True(Vector3.Distance(camStart, cam.position) < 3);
+		Vector3 shipAt = ship.position;
+		Host.Hold("right");
+		Host.Step(10);
+		Host.Release("right");
+		Assert.Equal(shipAt, ship.position);
 		Host.Step(60 * 8);
 		LevelEnded("LEVEL COMPLETE");
 		NoExceptions();
