@@ -61,7 +61,7 @@ public class HighScoreBoard : MonoBehaviour
 	{
 		// Swings the front star layer between -15 and 15 pixels.
 		this.frontStarFieldPos = 15f * Mathf.Sin(Time.time);
-		if (Input.GetKeyDown(KeyCode.P))
+		if (!enteringName && Input.GetKeyDown(KeyCode.P))
 		{
 			this.deleteHighScores();
 		}

@@ -137,7 +137,7 @@ public class ScreenTests
 		Assert.Null(Host.Drawn.Find(r => r.kind == "textfield"));
 
 		Compose.NewGame();
-		Board();
+		HighScoreBoard board = Board();
 		ScoreTracker.score = 5500;
 		Host.Step(1);
 		Assert.Equal("Anon", Host.Drawn.Find(r => r.kind == "textfield").text);
@@ -157,6 +157,15 @@ public class ScreenTests
 		Assert.Equal(10, rows.Count);
 		Assert.DoesNotContain(rows, r => r.Contains("Kit Photon"));
 		Assert.Equal(0, ScoreTracker.score);
+		Object.Destroy(board.gameObject);
+		Board();
+		ScoreTracker.score = 2500;
+		Host.Step(1);
+		Host.Type("p");
+		Key("p"); // typed into the name, not the hotkey
+		Assert.Equal("6 Zoe Quantum- 5500", Labels()[5]);
+		Key("return");
+		Host.Step(1);
 		Key("p");
 		Host.Step(1);
 		Assert.Equal("6 Tom Pulsar 5000", Labels()[5]);
