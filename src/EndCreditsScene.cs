@@ -9,7 +9,7 @@ public class EndCreditsScene : MonoBehaviour
 	
 	float timer = 0.0f;
 	public float waitTime = 3f;
-	public string levelToLoad = "titleScene";
+	public string levelToLoad = "title";
 	
 	// Update is called once per frame
 	void Update () 
@@ -28,7 +28,7 @@ public class EndCreditsScene : MonoBehaviour
 					Application.LoadLevel ("HighScoreScene");
 				}
 				else
-					Application.LoadLevel ("title");
+					Application.LoadLevel (levelToLoad);
 			}
 		} 
 		else if (transform.position.z <= 14.0f)

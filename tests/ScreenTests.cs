@@ -473,13 +473,14 @@ public class ScreenTests
 	[Fact]
 	public void CreditsEnemyStopsThenTheCreditsEnd()
 	{
-		foreach (int score in new[] { 500, 20000 })
+		foreach ((int score, string to) in new[] { (500, "title"), (20000, "HighScoreScene"), (500, "sceneselection") })
 		{
 			Compose.NewGame();
 			MusicHandler music = Compose.Music();
 			ScoreTracker.score = score;
 			CreditsEnemy lead = Compose.Enemy<CreditsEnemy>("Nova", new Vector3(0, 0, 30), 3, 100);
-			lead.gameObject.AddComponent<EndCreditsScene>();
+			EndCreditsScene ending = lead.gameObject.AddComponent<EndCreditsScene>();
+			if (to == "sceneselection") ending.levelToLoad = to;
 			lead.moveSpeed = 8;
 			Host.Step(121);
 			Assert.Equal(0f, lead.moveSpeed);
@@ -487,7 +488,7 @@ public class ScreenTests
 			Host.Step(170);
 			Assert.Null(Host.LevelRequested);
 			Host.Step(15);
-			Assert.Equal(score > 10000 ? "HighScoreScene" : "title", Host.LevelRequested);
+			Assert.Equal(to, Host.LevelRequested);
 			Assert.Equal(score > 10000, music.audio.clip == music.gameOverSong);
 		}
 
