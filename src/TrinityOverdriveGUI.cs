@@ -348,11 +348,12 @@ public class TrinityOverdriveGUI : MonoBehaviour {
 	/// </summary>
 	void SetActiveWeapon(int activeWeapon) {
 		if(activeWeapon == 0) {
-			// Moving from fire to fire starts no animation, so a switch that returns to prevWeapon
-			// leaves switching true.
 			fireBGGUI.pixelInset = new Rect(0,0, Screen.width, Screen.height);
 			iceBGGUI.pixelInset = new Rect(Screen.width,0, Screen.width, Screen.height);
 			lightningBGGUI.pixelInset = new Rect(-Screen.width,0, Screen.width, Screen.height);
+			// A switch back to prevWeapon mid-turn turns back from the side the dial has reached.
+			if(switching && prevWeapon == 0)
+				prevWeapon = fireWeaponRot > 0 ? 2 : 1;
 			if(switching && prevWeapon == 2)
 				AnimateLightningToFire();
 			else if(switching && prevWeapon == 1)
@@ -362,6 +363,8 @@ public class TrinityOverdriveGUI : MonoBehaviour {
 			fireBGGUI.pixelInset = new Rect(Screen.width,0, Screen.width, Screen.height);
 			iceBGGUI.pixelInset = new Rect(0,0, Screen.width, Screen.height);
 			lightningBGGUI.pixelInset = new Rect(-Screen.width,0, Screen.width, Screen.height);
+			if(switching && prevWeapon == 1)
+				prevWeapon = iceWeaponRot > 0 ? 0 : 2;
 			if(switching && prevWeapon == 0)
 				AnimateFireToIce();
 			if(switching && prevWeapon == 2)
@@ -371,6 +374,8 @@ public class TrinityOverdriveGUI : MonoBehaviour {
 			fireBGGUI.pixelInset = new Rect(Screen.width,0, Screen.width, Screen.height);
 			iceBGGUI.pixelInset = new Rect(-Screen.width,0, Screen.width, Screen.height);
 			lightningBGGUI.pixelInset = new Rect(0,0, Screen.width, Screen.height);
+			if(switching && prevWeapon == 2)
+				prevWeapon = lightningWeaponRot < 0 ? 0 : 1;
 			if(switching && prevWeapon == 0)
 				AnimateFireToLightning();
 			if(switching && prevWeapon == 1)
