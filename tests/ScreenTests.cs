@@ -137,7 +137,7 @@ public class ScreenTests
 		Assert.Null(Host.Drawn.Find(r => r.kind == "textfield"));
 
 		Compose.NewGame();
-		Board();
+		HighScoreBoard board = Board();
 		ScoreTracker.score = 5500;
 		Host.Step(1);
 		Assert.Equal("Anon", Host.Drawn.Find(r => r.kind == "textfield").text);
@@ -157,6 +157,15 @@ public class ScreenTests
 		Assert.Equal(10, rows.Count);
 		Assert.DoesNotContain(rows, r => r.Contains("Kit Photon"));
 		Assert.Equal(0, ScoreTracker.score);
+		Object.Destroy(board.gameObject);
+		Board();
+		ScoreTracker.score = 2500;
+		Host.Step(1);
+		Host.Type("p");
+		Key("p"); // typed into the name, not the hotkey
+		Assert.Equal("6 Zoe Quantum- 5500", Labels()[5]);
+		Key("return");
+		Host.Step(1);
 		Key("p");
 		Host.Step(1);
 		Assert.Equal("6 Tom Pulsar 5000", Labels()[5]);
@@ -464,13 +473,14 @@ public class ScreenTests
 	[Fact]
 	public void CreditsEnemyStopsThenTheCreditsEnd()
 	{
-		foreach (int score in new[] { 500, 20000 })
+		foreach ((int score, string to) in new[] { (500, "title"), (20000, "HighScoreScene"), (500, "sceneselection") })
 		{
 			Compose.NewGame();
 			MusicHandler music = Compose.Music();
 			ScoreTracker.score = score;
 			CreditsEnemy lead = Compose.Enemy<CreditsEnemy>("Nova", new Vector3(0, 0, 30), 3, 100);
-			lead.gameObject.AddComponent<EndCreditsScene>();
+			EndCreditsScene ending = lead.gameObject.AddComponent<EndCreditsScene>();
+			if (to == "sceneselection") ending.levelToLoad = to;
 			lead.moveSpeed = 8;
 			Host.Step(121);
 			Assert.Equal(0f, lead.moveSpeed);
@@ -478,7 +488,7 @@ public class ScreenTests
 			Host.Step(170);
 			Assert.Null(Host.LevelRequested);
 			Host.Step(15);
-			Assert.Equal(score > 10000 ? "HighScoreScene" : "title", Host.LevelRequested);
+			Assert.Equal(to, Host.LevelRequested);
 			Assert.Equal(score > 10000, music.audio.clip == music.gameOverSong);
 		}
 
