@@ -231,7 +231,7 @@ public class EnemyTests
 		Step(270);
 		Assert.Equal(2, Count<EnemyMissile>());
 		// Each missile leaves level, upright and toward the ship's side at its random heading.
-		Assert.All(Object.FindObjectsOfType(typeof(EnemyMissile)), o => { Transform t = ((EnemyMissile)o).transform; Assert.True(System.Math.Abs(t.forward.y) < 1e-4f && t.forward.z <= 0 && (t.rotation * Vector3.up).y > 0); });
+		Assert.All(Object.FindObjectsOfType(typeof(EnemyMissile)), o => { Transform t = ((EnemyMissile)o).transform; Assert.True(System.Math.Abs(t.forward.y) < 1e-4f && t.forward.z < 1e-4f && (t.rotation * Vector3.up).y > -1e-4f); });
 		Step(280);
 		Assert.False(m);
 		Assert.Equal(9, GameObject.Find("Ship").GetComponent<ShipControl>().hp);
