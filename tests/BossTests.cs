@@ -300,7 +300,7 @@ public class BossTests
 		Assert.False(thrusters);
 		// The missile wall's volley: each missile leaves level, upright and toward the ship's side.
 		for (int i = 0; i < 60 * 5 && !GameObject.Find("Missile(Clone)"); i++) Host.Step(1);
-		Assert.All(Object.FindObjectsOfType(typeof(GameObject)).Where(o => o.name == "Missile(Clone)"), o => { Transform t = ((GameObject)o).transform; Assert.True(System.Math.Abs(t.forward.y) < 1e-4f && t.forward.z < 1e-4f && (t.rotation * Vector3.up).y > -1e-4f); });
+		Assert.All(Object.FindObjectsOfType(typeof(GameObject)).Where(o => o.name == "Missile(Clone)"), o => EnemyTests.LeavesLevelTowardTheShip(((GameObject)o).transform));
 		Shoot(GameObject.Find("MissleWall").GetComponent<Phase2Boss>(), 250);
 		for (int i = 0; i < 60 * 100 && GameObject.Find("WaveSpawner"); i++) Host.Step(1);
 		Assert.False(GameObject.Find("Rod1") || GameObject.Find("Rod2") || GameObject.Find("Rod3"));

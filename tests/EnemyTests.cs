@@ -231,7 +231,7 @@ public class EnemyTests
 		Step(270);
 		Assert.Equal(2, Count<EnemyMissile>());
 		// Each missile leaves level, upright and toward the ship's side at its random heading.
-		Assert.All(Object.FindObjectsOfType(typeof(EnemyMissile)), o => { Transform t = ((EnemyMissile)o).transform; Assert.True(System.Math.Abs(t.forward.y) < 1e-4f && t.forward.z < 1e-4f && (t.rotation * Vector3.up).y > -1e-4f); });
+		Assert.All(Object.FindObjectsOfType(typeof(EnemyMissile)), o => LeavesLevelTowardTheShip(((EnemyMissile)o).transform));
 		Step(280);
 		Assert.False(m);
 		Assert.Equal(9, GameObject.Find("Ship").GetComponent<ShipControl>().hp);
@@ -537,6 +537,8 @@ public class EnemyTests
 		Assert.Equal((3, true), (ScoreTracker.level, ScoreTracker.levelEnd));
 	}
 
+	// A missile leaves level, upright and toward the ship's side (-z), within float rounding.
+	internal static void LeavesLevelTowardTheShip(Transform t) { Assert.True(System.Math.Abs(t.forward.y) < 1e-4f && t.forward.z < 1e-4f && (t.rotation * Vector3.up).y > -1e-4f); }
 	static int Count<T>() { return Object.FindObjectsOfType(typeof(T)).Length; }
 	static GameObject Gun<T>() where T : Weapon { return GameObject.Find("Ship").GetComponent<T>().bullet; }
 
