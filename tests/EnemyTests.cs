@@ -6,7 +6,7 @@ using Assets.Script.Weapons.Guns;
 using UnityEngine;
 using Xunit;
 
-// J16 to J18: the enemy rules, the enemy types, spawning and level end.
+// The enemy rules, the enemy types, spawning and level end.
 public class EnemyTests
 {
 	/// <summary>An enemy of type T facing -z with its EnemyGun, a resting bullet prefab and one gun

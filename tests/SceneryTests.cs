@@ -3,7 +3,7 @@ using Assets.Script.Utility;
 using UnityEngine;
 using Xunit;
 
-// J22 scenery and J23 effects: each composed as its scene holds it, stepped, read from the scripts.
+// Scenery and effects: each composed as its scene holds it, stepped, read from the scripts.
 public class SceneryTests
 {
 	static T Add<T>(string name, float x = 0, float z = 0, float radius = 0) where T : Component, new()

@@ -6,7 +6,7 @@ using Assets.Script.EnemyBehavior.IkarugaBossFaith;
 using UnityEngine;
 using Xunit;
 
-// Jobs J1 to J8: the screens, the HUD, the music, the tutorial pauses and the credits ending.
+// The screens, the HUD, the music, the tutorial pauses and the credits ending.
 public class ScreenTests
 {
 	static T Add<T>(string name = "Screen") where T : Component, new() { return Compose.Make(name, Vector3.zero).AddComponent<T>(); }

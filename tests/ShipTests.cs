@@ -4,7 +4,7 @@ using Assets.Script.Weapons.Guns;
 using UnityEngine;
 using Xunit;
 
-// Jobs J9 to J15: the ship's flight, damage and pickups, its three weapons and the bullets.
+// The ship's flight, damage and pickups, its three weapons and the bullets.
 public class ShipTests
 {
 	static GameObject ship;
@@ -73,7 +73,7 @@ public class ShipTests
 	static void NoExceptions() { Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception in")); }
 
 	[Fact]
-	public void J9_FlightBanksLevelsRollsAndFollowsBeamAndMagnet()
+	public void FlightBanksLevelsRollsAndFollowsBeamAndMagnet()
 	{
 		Scene();
 		Transform body = control.shipTransform;
@@ -130,7 +130,7 @@ public class ShipTests
 	}
 
 	[Fact]
-	public void Rules_BoundsRollImmunityAndCooldownEmpLockout()
+	public void BoundsRollImmunityAndCooldownEmpLockout()
 	{
 		Scene();
 		ship.transform.position = new Vector3(20, 0, 33);
@@ -181,7 +181,7 @@ public class ShipTests
 	}
 
 	[Fact]
-	public void J10_DamageDeathRespawnAndPickups()
+	public void DamageDeathRespawnAndPickups()
 	{
 		Scene();
 		MeshRenderer mesh = ship.GetComponentInChildren<MeshRenderer>();
@@ -241,7 +241,7 @@ public class ShipTests
 	}
 
 	[Fact]
-	public void Rules_InvincibilityEndsHealthCapRespawnOnlyWithLives()
+	public void InvincibilityEndsHealthCapRespawnOnlyWithLives()
 	{
 		Scene();
 		Shot("eProjectile", new Vector3(0, 0, -6));
@@ -272,7 +272,7 @@ public class ShipTests
 	}
 
 	[Fact]
-	public void J11_WeaponSelectionCyclesWithWrapFiresAndCapsLevels()
+	public void WeaponSelectionCyclesWithWrapFiresAndCapsLevels()
 	{
 		Scene();
 		int[] seen = new int[4];
@@ -303,7 +303,7 @@ public class ShipTests
 	}
 
 	[Fact]
-	public void J12_FireGunBurstsRepeatsAndChargeShotOverdrive()
+	public void FireGunBurstsRepeatsAndChargeShotOverdrive()
 	{
 		Scene();
 		Host.Hold("space");
@@ -348,7 +348,7 @@ public class ShipTests
 	}
 
 	[Fact]
-	public void Rules_BulletsPerLevelForEachGun()
+	public void BulletsPerLevelForEachGun()
 	{
 		Scene();
 		int[] fire = new int[3], ice = new int[3];
@@ -375,7 +375,7 @@ public class ShipTests
 	}
 
 	[Fact]
-	public void J13_IceFansShieldAndDrill()
+	public void IceFansShieldAndDrill()
 	{
 		Scene();
 		Press("d");
@@ -420,7 +420,7 @@ public class ShipTests
 	}
 
 	[Fact]
-	public void J14_LightningStrikesNearestAndChargeStrikesAllInRange()
+	public void LightningStrikesNearestAndChargeStrikesAllInRange()
 	{
 		Scene();
 		Press("a");
@@ -460,7 +460,7 @@ public class ShipTests
 	}
 
 	[Fact]
-	public void Rules_LightningRangeByLevelAndNoTargetShot()
+	public void LightningRangeByLevelAndNoTargetShot()
 	{
 		Scene();
 		Press("a");
@@ -481,7 +481,7 @@ public class ShipTests
 	}
 
 	[Fact]
-	public void J15_BulletsMissilesWobShotsAndSplash()
+	public void BulletsMissilesWobShotsAndSplash()
 	{
 		Scene();
 		GameObject shot = (GameObject)Object.Instantiate(Compose.Bullet("Plain"), new Vector3(5, 3, 0), Quaternion.identity);
