@@ -233,8 +233,8 @@ public class Enemy : MonoBehaviour
 		if (!frozen) {
 			flashBool = true;
 			flashTimer = 0.05f;
-			Renderer[] emni = this.GetComponentsInChildren<Renderer>();
-			foreach (Renderer c in emni) {
+			Renderer[] renderers = this.GetComponentsInChildren<Renderer>();
+			foreach (Renderer c in renderers) {
 				// Particle renderers stay visible while the body blinks off for 0.05 seconds.
 				if(!(c is ParticleRenderer))
 				{
@@ -249,8 +249,8 @@ public class Enemy : MonoBehaviour
 			if (flashTimer > 0) {
 				flashTimer -= Time.deltaTime;
 			} else {
-				Renderer[] emni = this.GetComponentsInChildren<Renderer>();
-				foreach (Renderer c in emni) {
+				Renderer[] renderers = this.GetComponentsInChildren<Renderer>();
+				foreach (Renderer c in renderers) {
 					 c.enabled = true;
 				}
 				flashBool = false;

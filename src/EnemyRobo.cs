@@ -205,8 +205,8 @@ public class EnemyRobo : Enemy {
 		if (!frozen) {
 			flashBool = true;
 			flashTimer = 0.05f;
-			Renderer[] emni = this.GetComponentsInChildren<Renderer>();
-			foreach (Renderer c in emni) {
+			Renderer[] renderers = this.GetComponentsInChildren<Renderer>();
+			foreach (Renderer c in renderers) {
 				if(!(c is ParticleRenderer))
 				{
 					c.enabled = false;
@@ -220,8 +220,8 @@ public class EnemyRobo : Enemy {
 			if (flashTimer > 0) {
 				flashTimer -= Time.deltaTime;
 			} else {
-				Renderer[] emni = this.GetComponentsInChildren<Renderer>();
-				foreach (Renderer c in emni) {
+				Renderer[] renderers = this.GetComponentsInChildren<Renderer>();
+				foreach (Renderer c in renderers) {
 					c.enabled = true;
 				}
 				flashBool = false;

@@ -19,7 +19,7 @@ public class FadeOutCard : MonoBehaviour {
 		}
 		
 		if (catchFadeOut) {
-			FadeOutExectue ();
+			FadeOutExecute ();
 		}
 
 	}
@@ -43,7 +43,7 @@ public class FadeOutCard : MonoBehaviour {
 		}
 	}
 
-	void FadeOutExectue () {
+	void FadeOutExecute () {
 		temp = renderer.material.color;
 		// 1/64 per frame, so alpha goes from 0 to 1 in 64 frames.
 		temp.a = Mathf.Clamp01(temp.a + 0.015625f);

@@ -35,7 +35,7 @@ public class IceChargeShield : ChargeShot {
 	}
 
 	public void fire(){
-		// Above level 2 this resets the ice weapon level to 0, spawns an IceDrill and destroys
+		// At level 2 this resets the ice weapon level to 0, spawns an IceDrill and destroys
 		// this shield, spending the upgrade.
 		if(level > 1){
 			ScoreTracker.weaponLevels[1] = 0;

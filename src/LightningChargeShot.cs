@@ -47,34 +47,33 @@ public class LightningChargeShot : ChargeShot {
 
 		ArrayList hitlist = new ArrayList();
 		
-		Transform tempTrnsfrm = null;
+		Transform target = null;
 		Transform source = transform;
 		
 		light.enabled = false;
 		
 		Destroy(targetCube);
 		
-		tempTrnsfrm = null;
 		// Strikes every enemy in range at once, not only the nearest; hitlist stops any being
 		// struck twice.
 		for(int i = 0; i < enemyList.Length; i++){
 			float dist = Vector3.Distance(source.position, enemyList[i].transform.position);
-			if(dist < lightningRange/1 && enemyList[i].transform != source && !hitlist.Contains(enemyList[i].transform)){
-				tempTrnsfrm = enemyList[i].transform;
-				// Above level 2 the lightning weapon level is reset to 0 and each strike is a wide
+			if(dist < lightningRange && enemyList[i].transform != source && !hitlist.Contains(enemyList[i].transform)){
+				target = enemyList[i].transform;
+				// At level 2 the lightning weapon level is reset to 0 and each strike is a wide
 				// overdrive burst.
 				if(level > 1){
 					ScoreTracker.weaponLevels[2] = 0;
 				}
 				GameObject bolt = null;
-				hitlist.Add(tempTrnsfrm);
+				hitlist.Add(target);
 				if(level>1){
-					bolt = (GameObject)Instantiate(overdriveBurst, tempTrnsfrm.position, Quaternion.identity);
+					bolt = (GameObject)Instantiate(overdriveBurst, target.position, Quaternion.identity);
 					GameObject lt = (GameObject)Instantiate(lightbolt, transform.position, Quaternion.identity);
 					LightningBolt l = lt.GetComponent<LightningBolt>();
 					l.setPoints(transform, bolt.transform, 10); 
 				}else{
-					bolt = (GameObject)Instantiate(bullet, tempTrnsfrm.position, Quaternion.identity);
+					bolt = (GameObject)Instantiate(bullet, target.position, Quaternion.identity);
 					GameObject lt = (GameObject)Instantiate(lightbolt, transform.position, Quaternion.identity);
 					LightningBolt l = lt.GetComponent<LightningBolt>();
 					l.setPoints(transform, bolt.transform, 4 + level * 2); 

@@ -57,8 +57,8 @@ public class WobShot : BulletControl {
        }
        return false;
    }
-	void setRandom(bool thing){
-		isRandom = thing;
+	void setRandom(bool random){
+		isRandom = random;
 	}
 	protected void swapArc(){
 		if(isLeft){

@@ -14,8 +14,8 @@ namespace Assets.Script.Weapons
 
         public void fire(Transform gun)
         {
-            GameObject gameObejct = Instantiate(bullet, gun.position, gun.rotation) as GameObject;
-            gameObejct.audio.Play();
+            GameObject firedBullet = Instantiate(bullet, gun.position, gun.rotation) as GameObject;
+            firedBullet.audio.Play();
         }
 
         /// <summary>
@@ -23,8 +23,8 @@ namespace Assets.Script.Weapons
         /// </summary>
         public void fireInDir(Transform gun, Quaternion angle)
         {
-            GameObject gameObejct = Instantiate(bullet, gun.position, angle) as GameObject;
-            gameObejct.audio.Play();
+            GameObject firedBullet = Instantiate(bullet, gun.position, angle) as GameObject;
+            firedBullet.audio.Play();
         }
 
     }
