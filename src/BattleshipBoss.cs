@@ -251,8 +251,7 @@ public class BattleshipBoss : MonoBehaviour {
 			timer+= Time.deltaTime;
 			for(int i = 6; i<10; i++){
 				GameObject.Find("TerrainPrime").GetComponent<MoveDownScript>().enabled = false;
-				ParticleSystem temp = FinalExplosionSet[i].GetComponent<ParticleSystem>();
-				temp.Pause();
+				FinalExplosionSet[i].GetComponent<ParticleSystem>().Pause();
 			}
 
 			thanks.SendMessage("FadeOut");

@@ -44,12 +44,8 @@ public class BattleshipOpeningCinematic : MonoBehaviour {
 	}
 	
 	void OpeningCinematic () {
-		Vector3 SpinUp;
-		Vector3 backview;
-		Vector3 spinup = player.transform.position;
-			SpinUp = new Vector3(spinup.x, player.transform.position.y - 20f, player.transform.position.z +16f);
-		Vector3 backView = player.transform.position;
-			backview = new Vector3(backView.x, player.transform.position.y + 4f, player.transform.position.z -18);		
+		Vector3 SpinUp = new Vector3(player.transform.position.x, player.transform.position.y - 20f, player.transform.position.z +16f);
+		Vector3 backview = new Vector3(player.transform.position.x, player.transform.position.y + 4f, player.transform.position.z -18);
 		// With timer below 4 first, the "timer<2" branch below can never run.
 		if(timer<4) {
 			// Control is disabled again every step until the timer reaches duration - 3, 17

@@ -90,10 +90,8 @@ public class BossEnemy : MonoBehaviour {
             return 1.0f;
         }
 
-        float denominator = ((float)freezeThreshold -1.0f);
-        float rtn = 1f-(maxSlow * ((float)frostStacks / denominator));
-        
-        return rtn;
+        float denominator = freezeThreshold -1.0f;
+        return 1f-(maxSlow * (frostStacks / denominator));
     }
     protected void OnCollisionStay(Collision c)
     {

@@ -195,7 +195,7 @@ public class BossEnemyHangar: BossEnemy
         {
             // Ratio of hp at phase-3 start to current hp; it grows above 1 as the boss takes
             // damage.
-            letgo = (float)healthcurrent / (float)hp;
+            letgo = (float)healthcurrent / hp;
         }
         else
         {

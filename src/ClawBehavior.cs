@@ -30,7 +30,6 @@ public class ClawBehavior : MonoBehaviour {
     Quaternion initialRotation;
     // Use this for initialization
 	void Start () {
-        Vector3 follow = player.transform.position;
         initialRotation = transform.rotation;
         clampConnector = GameObject.Find("clampConnecter");
 	}
@@ -60,7 +59,6 @@ public class ClawBehavior : MonoBehaviour {
                     pinchCooldown = false;
                 }
             }
-            Vector3 follow = player.transform.position;
             if (stop != true)
             {
                 // Look up to see explanation for PositionChanging

@@ -94,9 +94,8 @@ public class Enemy : MonoBehaviour
 			// Dividing by freezeThreshold minus 1 makes the slowdown reach maxSlow at one stack
 			// below the freeze point. With 4 and 0.75, 3 stacks give 1 minus 0.75, so speed is
 			// 0.25.
-			float threshold = (float)freezeThreshold - 1.0f;//ensures never hit 0 baseSpeed
-			float reduction = 1.0f - maxSlow * ((float)frostStacks / threshold);
-			return reduction;
+			float threshold = freezeThreshold - 1.0f;//ensures never hit 0 baseSpeed
+			return 1.0f - maxSlow * (frostStacks / threshold);
 		}
 	}
 	
@@ -156,7 +155,6 @@ public class Enemy : MonoBehaviour
 		}
 		
 		if (c.gameObject.tag == "IceDrill") {
-			BulletControl BC = c.gameObject.GetComponent<BulletControl>();
 			hp=0;
 			checkHP();
 		}

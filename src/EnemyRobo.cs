@@ -145,9 +145,8 @@ public class EnemyRobo : Enemy {
 		}
 		else
 		{
-			float threshold = (float)freezeThreshold - 1.0f;//ensures never hit 0 baseSpeed
-			float reduction = 1.0f - maxSlow * ((float)frostStacks / threshold);
-			return reduction;
+			float threshold = freezeThreshold - 1.0f;//ensures never hit 0 baseSpeed
+			return 1.0f - maxSlow * (frostStacks / threshold);
 		}
 	}
 	

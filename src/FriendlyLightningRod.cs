@@ -82,7 +82,7 @@ public class FriendlyLightningRod : Enemy {
 					    !hitObjects.Contains (enemies [j].transform)) {
 							// Set current end point.
 							closest = enemies [j].transform;
-							distance = (float)dist;
+							distance = dist;
 						}
 				}
 			}

@@ -23,8 +23,7 @@ public class IceDrill : IceChargeShield {
 		angle%=900;
 		if(charging){
 			transform.position = tracker.position + tracker.forward * 4;
-			Vector3 angles = tracker.eulerAngles;
-			Debug.Log(angles.y);
+			Debug.Log(tracker.eulerAngles.y);
 			transform.rotation = Quaternion.Euler(0, tracker.eulerAngles.y, angle);
 		}else{
 			transform.Translate(moveDir * Time.deltaTime * moveSpeed);

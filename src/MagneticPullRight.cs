@@ -67,14 +67,13 @@ public class MagneticPullRight : MonoBehaviour {
 	}
 	
 	void OpenClaw() {
-		transform.position = transform.position;
 		Quaternion turnLeft=Quaternion.Euler(0.0f, 90.0f, 0.0f);
 		Quaternion turnRight=Quaternion.Euler(0.0f, 270.0f, 0.0f);
 		jointUpper.transform.rotation = Quaternion.Slerp(jointUpper.transform.rotation, turnLeft, Time.deltaTime*speed);
 		jointLower.transform.rotation = Quaternion.Slerp(jointLower.transform.rotation, turnRight, Time.deltaTime*speed);
 		// The magnet field turns on only once the upper joint is within 1 degree of fully open,
 		// and only while magnetOn is false, so it is activated once per opening.
-		if(Quaternion.Angle(jointUpper.transform.rotation, Quaternion.Euler (0.0f, 90.0f, 0.0f)) <= 1 && magnetOn == false) {
+		if(Quaternion.Angle(jointUpper.transform.rotation, turnLeft) <= 1 && magnetOn == false) {
 			magnetOn = true;
 			MagnetSpace.SetActive(true);
 			MagnetClone = MagnetSpace.GetComponent<Collider> ();

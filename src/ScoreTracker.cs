@@ -311,7 +311,7 @@ public class ScoreTracker : MonoBehaviour {
 			
 			// With no shots fired this divides zero by zero, which gives NaN for floats rather
 			// than throwing.
-			GUI.Label(new Rect(10, 350, 300f, 400f), "Accuracy Bonus: " + ((float)bulletsHit / (float)bulletsShot).ToString ("0.00") + " x " + bulletsShot + " : ");
+			GUI.Label(new Rect(10, 350, 300f, 400f), "Accuracy Bonus: " + ((float)bulletsHit / bulletsShot).ToString ("0.00") + " x " + bulletsShot + " : ");
 			GUI.Label(new Rect(405, 350, 300f, 400f), bulletsHit + "");
 			
 			 GUI.Label(new Rect(10, 375, 300f, 400f), "Total Score:");
@@ -325,7 +325,7 @@ public class ScoreTracker : MonoBehaviour {
 			GUI.Label(new Rect(10, enems.Count * 25 + 40, 300f, 400f), "Beginning Score:");
 			GUI.Label(new Rect(405, enems.Count * 25 + 40, 300f, 400f), scoreAtBeginning + "");
 			
-			GUI.Label(new Rect(10, enems.Count * 25 + 65, 300f, 400f), "Accuracy Bonus: " + ((float)bulletsHit / (float)bulletsShot).ToString ("0.00") + " x " + bulletsShot + " : ");
+			GUI.Label(new Rect(10, enems.Count * 25 + 65, 300f, 400f), "Accuracy Bonus: " + ((float)bulletsHit / bulletsShot).ToString ("0.00") + " x " + bulletsShot + " : ");
 			GUI.Label(new Rect(405, enems.Count * 25 + 65, 300f, 400f), bulletsHit + "");
 			
 			 GUI.Label(new Rect(10, enems.Count * 25 + 90, 300f, 400f), "Total Score:");

@@ -130,8 +130,7 @@ public class ThrustersBehavior : BossEnemy {
             hp--;
 
             // Move back on the meter based on severity of the freeze
-            float oldHeatLevel = heatLevel;
-            heatLevel = oldHeatLevel - oldHeatLevel *
+            heatLevel -= heatLevel *
                 ((float)(frostStacks * frostStacks) / ((frostStacks * frostStacks) + frostStacks));
         }
         checkEnemyHurtFlash();

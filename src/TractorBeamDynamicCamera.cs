@@ -36,8 +36,6 @@ public class TractorBeamDynamicCamera : MonoBehaviour {
 	void ZoomIn()
 	{
 		Vector3 newPos = new Vector3 (player.transform.position.x - 8f, 1f, player.transform.position.z - 8f);
-		Vector3 standardPos = player.transform.position + relCameraPos;
-		Vector3 abovePos = player.transform.position + Vector3.up * relCameraPosMag;
 		transform.position = Vector3.Lerp (transform.position, newPos, 5f * Time.deltaTime);
 		transform.LookAt (new Vector3 (focus.transform.position.x + 8f, focus.transform.position.y, focus.transform.position.z));
 	}
