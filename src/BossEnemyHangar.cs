@@ -95,7 +95,7 @@ public class BossEnemyHangar: BossEnemy
             return;
         }
 
-        if (hp < 380 && !loadhp)
+        if (hp < MaxHealth && !loadhp)
         {
             // Adds 7 a frame until hp reaches 380; the sound plays only on frames where hp is a
             // multiple of 3.

@@ -37,7 +37,7 @@ public class FireGun : Weapon
 					// A charge shot starts only if Space has been held since the press that began
 					// this burst; update clears the flag on release.
 					if(Input.GetKey (KeyCode.Space) && burstbegin ){
-						charginShot = ((GameObject)Object.Instantiate(chargeBullet, guns[(int)Gun.Front].position, guns[0].rotation)).GetComponent<ChargeShot>();
+						charginShot = ((GameObject)Instantiate(chargeBullet, guns[(int)Gun.Front].position, guns[(int)Gun.Front].rotation)).GetComponent<ChargeShot>();
 						charginShot.tracker = guns[(int)Gun.Front];
 						charginShot.setMotherGun(this);
 						charginShot.level = ScoreTracker.weaponLevels[0];
@@ -64,7 +64,7 @@ public class FireGun : Weapon
 		switch(ScoreTracker.weaponLevels[0]){
 		case 0:
 			ScoreTracker.bulletsShot ++;
-			((GameObject)Instantiate(bullet, guns[(int)Gun.Front].position, guns[0].rotation)).audio.Play();
+			((GameObject)Instantiate(bullet, guns[(int)Gun.Front].position, guns[(int)Gun.Front].rotation)).audio.Play();
 			break;
 		case 1:
 			((GameObject)Instantiate(bullet, guns[(int)Gun.Left].position, guns[(int)Gun.Left].rotation)).audio.Play();

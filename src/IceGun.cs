@@ -24,8 +24,8 @@ public class IceGun : Weapon
 			}else{
 				//sparks
 				if(burstbegin){
-					charginShot = ((GameObject)Instantiate(chargeBullet, guns[(int)Gun.Front].position, guns[0].rotation)).GetComponent<ChargeShot>();
-					charginShot.tracker = guns[0];
+					charginShot = ((GameObject)Instantiate(chargeBullet, guns[(int)Gun.Front].position, guns[(int)Gun.Front].rotation)).GetComponent<ChargeShot>();
+					charginShot.tracker = guns[(int)Gun.Front];
 					charginShot.setMotherGun(this);
 					charginShot.level = ScoreTracker.weaponLevels[1];
 					burstbegin = false;

@@ -25,8 +25,8 @@ public class LightningGun : Weapon
 				//sparks
 				if(burstbegin){
 					charging = true;
-					charginShot = ((GameObject)Instantiate(chargeBullet, guns[(int)Gun.Front].position, guns[0].rotation)).GetComponent<ChargeShot>();
-					charginShot.tracker = guns[0];
+					charginShot = ((GameObject)Instantiate(chargeBullet, guns[(int)Gun.Front].position, guns[(int)Gun.Front].rotation)).GetComponent<ChargeShot>();
+					charginShot.tracker = guns[(int)Gun.Front];
 					charginShot.setMotherGun(this);
 					charginShot.level = ScoreTracker.weaponLevels[2];
 					burstbegin = false;
@@ -70,12 +70,12 @@ public class LightningGun : Weapon
 		// With no enemy in range, the bullet lands at full range straight ahead, so the bolt still
 		// has an end point.
 		if(target == null){
-			bolt = (GameObject)Instantiate(bullet, guns[0].position + guns[0].forward * lightningRange, Quaternion.identity);
+			bolt = (GameObject)Instantiate(bullet, guns[(int)Gun.Front].position + guns[(int)Gun.Front].forward * lightningRange, Quaternion.identity);
 		}else{
 			bolt = (GameObject)Instantiate(bullet, target.position, Quaternion.identity);
 		}
 		
-		GameObject lt = (GameObject)Instantiate(lightbolt, guns[0].position, Quaternion.identity);
+		GameObject lt = (GameObject)Instantiate(lightbolt, guns[(int)Gun.Front].position, Quaternion.identity);
 		LightningBolt l = lt.GetComponent<LightningBolt>();
 		// Bolt width is 2 at level 0 and 6 at level 2.
 		l.setPoints(source, bolt.transform, 2 + 2 * ScoreTracker.weaponLevels[2]); 
