@@ -70,12 +70,12 @@ public class LightningGun : Weapon
 		// With no enemy in range, the bullet lands at full range straight ahead, so the bolt still
 		// has an end point.
 		if(target == null){
-			bolt = (GameObject)Instantiate(bullet, guns[(int)Gun.Front].position + guns[(int)Gun.Front].forward * lightningRange, Quaternion.identity);
+			bolt = (GameObject)Instantiate(bullet, source.position + source.forward * lightningRange, Quaternion.identity);
 		}else{
 			bolt = (GameObject)Instantiate(bullet, target.position, Quaternion.identity);
 		}
 		
-		GameObject lt = (GameObject)Instantiate(lightbolt, guns[(int)Gun.Front].position, Quaternion.identity);
+		GameObject lt = (GameObject)Instantiate(lightbolt, source.position, Quaternion.identity);
 		LightningBolt l = lt.GetComponent<LightningBolt>();
 		// Bolt width is 2 at level 0 and 6 at level 2.
 		l.setPoints(source, bolt.transform, 2 + 2 * ScoreTracker.weaponLevels[2]); 
